@@ -39,10 +39,10 @@ namespace Brarivik.Common.Logging.Log4Net
 
         private void SetCallerInformation()
         {
-            // Frame 0 is this method and frame 1 the public log method, so frame 2 is the code
-            // that called the logger. Calling this from anywhere but directly inside a log method
-            // records the wrong caller.
-            var method = new StackTrace().GetFrame(2).GetMethod();
+            // Frame 0 is this method, frame 1 the public log method and frame 2 the logger that
+            // LogManager handed out, so frame 3 is the code that called the logger. Calling this
+            // from anywhere but directly inside a log method records the wrong caller.
+            var method = new StackTrace().GetFrame(3).GetMethod();
 
             var callerInformation = method.ReflectedType.FullName + "->" + method.Name;
             // Stored in the logical thread context so a layout can print it through the
