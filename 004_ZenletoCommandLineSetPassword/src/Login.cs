@@ -7,7 +7,7 @@ using Brarivik.Protocols.Mtxp.Connector;
 using Brarivik.Protocols.Mtxp.Connector.Interface;
 namespace Zenleto.CommandLine.SetPassword
 {
-    [Verb("login", HelpText = "Change device password")]
+    [Verb("login", HelpText = "Log in and show the user level and the profile checksums")]
     public class Login : CommandBase
     {
         private readonly ILog _log = LogManager.GetLogger(typeof(Login));

@@ -150,7 +150,8 @@ namespace Zenleto.CommandLine.SetPassword
                     text.AddOptions(parserResult);
                     return HelpText.DefaultParsingErrorsHandler(parserResult, text);
                 },
-                onExample => onExample);
+                // verbsIndex: without a chosen verb (--help, help) the verbs are listed.
+                onExample => onExample, true);
 
 
             Console.Error.WriteLine(helpText);

@@ -27,7 +27,7 @@ namespace Zenleto.CommandLine.SetPassword
         /// Parsed as a byte, so values above 255 fail parsing. Values outside 1 to 3 have no
         /// UserLevel name and print as the bare number.
         /// </summary>
-        [Option('l', "level", Required = true, Default = 1, HelpText = "User level which password should be changed. 1 - Super user, 2 - Maintenance, 3 - Operator")]
+        [Option('l', "level", Required = true, HelpText = "User level which password should be changed. 1 - Super user, 2 - Maintenance, 3 - Operator")]
         public byte UserLevel { get; set; }
 
         [Option('i', "ip", Required = true, HelpText = "IP Address of the device. Example: '192.168.1.239'")]

@@ -127,9 +127,8 @@ namespace Brarivik.CommandLine.Common
             // entry.
             _log.Info(message);
 
-            // Silent mode only suppresses null or empty messages here; a non-empty message is
-            // still written to standard error.
-            if (IsSilent &&
+            // Silent mode suppresses every message; a null or empty message is never written.
+            if (IsSilent ||
                 string.IsNullOrEmpty(message))
                 return;
 
