@@ -23,7 +23,7 @@ namespace Brarivik.DeviceStandIn
         public int Mode { get; set; }
         /// <summary>IP of the network adapter that reaches the device.</summary>
         public string Adapter { get; set; } = "127.0.0.1";
-        /// <summary>Protocols the device answers: IBTP, DCP, MTXP, DHCP (a DHCP client), EIP.</summary>
+        /// <summary>Protocols the device answers: IBTP, DCP, MTXP, DHCP (a DHCP client), EIP, BEEP.</summary>
         public List<string> Protocols { get; set; } = new List<string>();
         /// <summary>The device serves DHCP on its network itself.</summary>
         public bool DhcpServer { get; set; }
@@ -34,6 +34,14 @@ namespace Brarivik.DeviceStandIn
         /// <summary>Active PLC protocols (names of CommonEnums.ActiveProtocolsType).</summary>
         public List<string> ActiveProtocols { get; set; } = new List<string>();
         public MtxpState Mtxp { get; set; } = new MtxpState();
+        /// <summary>The device answers GOM (object) reads and writes over IBTP.</summary>
+        public bool SupportsGom { get; set; } = true;
+        /// <summary>The device is made by another maker.</summary>
+        public bool ThirdParty { get; set; }
+        /// <summary>GOM objects: key "uid/instance" in lower-case hex (e.g. "005a0016/0000"), data in hex.</summary>
+        public Dictionary<string, string> Gom { get; set; } = new Dictionary<string, string>();
+        /// <summary>EtherNet/IP parameter values: key "parameterid/instance" in lower case.</summary>
+        public Dictionary<string, string> EipParameters { get; set; } = new Dictionary<string, string>();
         /// <summary>What the device did, one line each.</summary>
         public List<string> Events { get; set; } = new List<string>();
 
