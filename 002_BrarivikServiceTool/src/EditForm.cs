@@ -1,4 +1,3 @@
-using Zenleto.EthernetIpTool;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

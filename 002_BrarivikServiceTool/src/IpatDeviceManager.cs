@@ -861,7 +861,7 @@ namespace Brarivik.ServiceTool
         /// an empty store also gives null. With both flags true, records of any protocol count, not
         /// only IBTP and DCP ones.
         /// </summary>
-        internal IPAddress GetIpAddress(object identifier, bool searchForIbtpIpAddresses, bool searchForDcpIpAddresses)
+        internal IPAddress GetIpAddress(object identifier, bool searchForIbtpIpAddresses, bool searchForDcpIpAddresses = false)
         {
             IPAddress ipAddress = null;
 
@@ -964,8 +964,8 @@ namespace Brarivik.ServiceTool
         /// <param name="isDcpDevice">Flag indicating whether the device in question is of the DcpDevice type.</param>
         /// <returns>IP address of the network adapter through which the device in question was received.</returns>
         internal IPAddress GetNetworkAdapterIp(object identifier,
-                                              bool isIbtpDevice,
-                                              bool isDcpDevice)
+                                              bool isIbtpDevice = true,
+                                              bool isDcpDevice = false)
         {
             IPAddress networkAdapterIp = null;
 

@@ -19,6 +19,8 @@ namespace Brarivik.ServiceTool
             // throws.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.ThreadException += UIThreadException;
+            AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
             // Blocks until the main window closes.
             Application.Run(new ServiceToolUi());
         }

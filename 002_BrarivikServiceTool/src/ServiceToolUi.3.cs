@@ -17,6 +17,7 @@ using Microsoft.Win32;
 
 using Brarivik.Argee;
 using Brarivik.Argee.ProgramDownload;
+using ArgeeDevice = Brarivik.Argee.ProgramDownload.ArgeeDevice;
 using Brarivik.Common.Logging;
 using Brarivik.Common.Types;
 using Brarivik.Protocols.Dhcp.Server;
@@ -190,7 +191,7 @@ namespace Brarivik.ServiceTool
 				{
 					if (_ipatDeviceManager.GetIsDcpDevice(physicalAddress))
 					{
-						flag = _dcpCommunication.FactoryReset(_ipatDeviceManager.GetNetworkAdapterIp(physicalAddress, activeOnly: false, byIndex: true), physicalAddress);
+						flag = _dcpCommunication.FactoryReset(_ipatDeviceManager.GetNetworkAdapterIp(physicalAddress, isIbtpDevice: false, isDcpDevice: true), physicalAddress);
 						log.Debug("Send factory reset via DCP to" + physicalAddress);
 					}
 					else if (_ipatDeviceManager.GetIsIbtpDevice(physicalAddress))
@@ -437,7 +438,7 @@ namespace Brarivik.ServiceTool
 				// and the list is not updated.
 				if (_ipatDeviceManager.GetIsDcpDevice(_macOfSelectedDevice) && _editForm.NewName != null)
 				{
-					flag = _dcpCommunication.SetName(_ipatDeviceManager.GetNetworkAdapterIp(_macOfSelectedDevice, activeOnly: false, byIndex: true), _macOfSelectedDevice, _editForm.NewName, permanent: true);
+					flag = _dcpCommunication.SetName(_ipatDeviceManager.GetNetworkAdapterIp(_macOfSelectedDevice, isIbtpDevice: false, isDcpDevice: true), _macOfSelectedDevice, _editForm.NewName, permanent: true);
 				}
 				if (flag)
 				{
@@ -479,7 +480,7 @@ namespace Brarivik.ServiceTool
 				}
 				if (_ipatDeviceManager.GetIsDcpDevice(macListOfSelectedDevice))
 				{
-					if (!_dcpCommunication.Wink(_ipatDeviceManager.GetNetworkAdapterIp(macListOfSelectedDevice, activeOnly: false, byIndex: true), macListOfSelectedDevice))
+					if (!_dcpCommunication.Wink(_ipatDeviceManager.GetNetworkAdapterIp(macListOfSelectedDevice, isIbtpDevice: false, isDcpDevice: true), macListOfSelectedDevice))
 					{
 						list.Add(macListOfSelectedDevice);
 					}
@@ -496,7 +497,7 @@ namespace Brarivik.ServiceTool
 			{
 				TimerWink.Enabled = false;
 				ButtonWink.Checked = false;
-				SetWinkIcon(isActive: false);
+				SetWinkIcon(showIconForOn: false);
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.AppendLine(Strings.IdWinkFailedForTheFollowingDeviceS);
 				stringBuilder.AppendLine(ReturnNumberedListOfDevicesWithMacAndIp(list));
@@ -506,7 +507,7 @@ namespace Brarivik.ServiceTool
 			{
 				TimerWink.Enabled = false;
 				ButtonWink.Checked = false;
-				SetWinkIcon(isActive: false);
+				SetWinkIcon(showIconForOn: false);
 				ShowDeviceDidNotAnswerMessage(list2);
 			}
 			return result;
@@ -573,7 +574,7 @@ namespace Brarivik.ServiceTool
 				_dhcpServer.FoundNewDhcpDeviceEventHandler -= FoundNewDhcpDevice;
 				_dhcpServer.Stop();
 			}
-			ScanningFinished(isFinished: false);
+			ScanningFinished(withUiUpdate: false);
 			_dcpCommunication.CloseAllNetworkCards();
 			SaveSettings();
 		}
@@ -647,7 +648,7 @@ namespace Brarivik.ServiceTool
 				{
 					if (_ipatDeviceManager.GetIsDcpDevice(macListOfSelectedDevice))
 					{
-						flag = _dcpCommunication.FactoryReset(_ipatDeviceManager.GetNetworkAdapterIp(macListOfSelectedDevice, activeOnly: false, byIndex: true), macListOfSelectedDevice);
+						flag = _dcpCommunication.FactoryReset(_ipatDeviceManager.GetNetworkAdapterIp(macListOfSelectedDevice, isIbtpDevice: false, isDcpDevice: true), macListOfSelectedDevice);
 						log.Debug("Send factory reset via DCP to" + macListOfSelectedDevice);
 					}
 					else if (_ipatDeviceManager.GetIsIbtpDevice(macListOfSelectedDevice))

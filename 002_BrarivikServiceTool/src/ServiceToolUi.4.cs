@@ -22,7 +22,6 @@ using Brarivik.Protocols.Dhcp;
 using Brarivik.Protocols.Dhcp.Entities;
 using Brarivik.Protocols.Dhcp.Enums;
 using Brarivik.Protocols.Dhcp.Tools;
-using Brarivik.BeepCommunication;
 using System.Security.Principal;
 using Brarivik.Argee;
 
