@@ -1,3 +1,4 @@
+using Zenleto.EthernetIpTool;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

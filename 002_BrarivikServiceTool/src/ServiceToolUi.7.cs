@@ -12,6 +12,7 @@ using Brarivik.Argee;
 using Brarivik.Common.Types;
 using Brarivik.Protocols.Ibtp;
 using Zenleto.Rfid.RfidSetup.Gui.Hf;
+using Zenleto.EthernetIpTool;
 
 namespace Brarivik.ServiceTool
 {
@@ -413,9 +414,22 @@ namespace Brarivik.ServiceTool
             CheckButtons();
         }
 
+        /// <summary>
+        /// Opens the EtherNet/IP port configuration tool with the selected devices' IPs, after the
+        /// warning of the first device that has one. Gated here too, since F7 does not check the button.
+        /// </summary>
         private void StartEipTool()
         {
-            throw new NotImplementedException();
+            if (!AllSelectedDevicesSupportEipConfiguration
+                || !CheckAndShowWarningMessageBox(GetFirstWarning(_ipatDeviceManager.GetEthernetIpConfigurationWarning)))
+            {
+                return;
+            }
+            List<IPAddress> ipAddresses = _macListOfSelectedDevices.Select(x => _ipatDeviceManager.GetIpAddress(x)).ToList();
+            using (EthernetIpToolForm ethernetIpToolForm = new EthernetIpToolForm(ipAddresses))
+            {
+                ethernetIpToolForm.ShowDialog(this);
+            }
         }
 
         private void StartArgeeProgramDownloadTool(Brarivik.Argee.ProgramDownload.DownloadMode downloadMode)

@@ -39,6 +39,7 @@ using System.Runtime.Remoting.Contexts;
 using Brarivik.Common.Logging;
 using Brarivik.Protocols.Dhcp;
 using System.Security.Cryptography;
+using Zenleto.EthernetIpTool;
 using Brarivik.Protocols.EthernetIp;
 using Brarivik.Argee.Entity.PWM;
 using Brarivik.Rfid.Hf.SetupTool;

@@ -648,7 +648,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
                 EipAttributeItem selectedEipAttributeItem = null;
                 foreach (CustomProperty customProperty in propertyGridEx.Item)
                 {
-                    if (customProperty.Name == propertyGridEx.SelectedGridItem.Label)
+                    if (customProperty.Name == propertyGridEx.SelectedGridItem?.Label)
                     {
                         selectedEipAttributeItem = (EipAttributeItem) customProperty.Tag;
                     }
