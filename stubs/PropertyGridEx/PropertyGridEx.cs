@@ -72,9 +72,11 @@ namespace PropertyGridEx
             base.Refresh();
         }
 
-        /// <summary>The grid's own parts go below the tool strip.</summary>
+        /// <summary>The tool strip spans the grid; the grid's own parts go below it.</summary>
         protected override void OnLayout(LayoutEventArgs e)
         {
+            if (ToolStrip != null)
+                ToolStrip.Width = ClientSize.Width;
             if (ToolStrip != null && Padding.Top != ToolStrip.Bottom)
                 Padding = new Padding(0, ToolStrip.Visible ? ToolStrip.Bottom : 0, 0, 0);
             base.OnLayout(e);
