@@ -237,6 +237,7 @@ namespace Brarivik.ServiceTool
 
 		private void IbtpTestForm_FormClosed(object sender, FormClosedEventArgs e)
 		{
+			_ibtpCommunication.FoundNewIbtpFrameEventHandler -= _ibtpCommunication_foundNewIbtpFrameEventHandler;
 		}
 
 		/// <summary>

@@ -60,7 +60,7 @@ namespace Brarivik.ServiceTool
 
 		private string _dhcpServerListImportLastFilename = "";
 
-		private readonly string _messageBoxTitle = _applicationName;
+		private string _messageBoxTitle => Strings.IdApplicationName;
 
 		private List<LanguageDefinition> _languages;
 
