@@ -19,6 +19,8 @@ namespace Brarivik.DeviceStandIn
         public string Name { get; set; } = "";
         public string Type { get; set; } = "";
         public string Version { get; set; } = "";
+        /// <summary>The IBTP answer lacks type and version; only MTXP tells them.</summary>
+        public bool TypeOverMtxpOnly { get; set; }
         /// <summary>Address mode: 0 restore, 1..254 rotary switch, 300 BootP, 400 DHCP, 500 PGM, 600 PGM/DHCP, 700 Profinet.</summary>
         public int Mode { get; set; }
         /// <summary>IP of the network adapter that reaches the device.</summary>
