@@ -102,8 +102,8 @@ namespace Brarivik.ServiceTool
                         IPAddress.TryParse(xString, out ipAddressX) &
                         IPAddress.TryParse(yString, out ipAddressY))
                     {
-                        xString = IPAddressToLong(ipAddressX).ToString();
-                        yString = IPAddressToLong(ipAddressY).ToString();
+                        xString = IPAddressToLong(ipAddressX).ToString("D10");
+                        yString = IPAddressToLong(ipAddressY).ToString("D10");
                     }
                     else
                     {

@@ -737,6 +737,13 @@ namespace Brarivik.ServiceTool
             {
                 CopySelectedRows();
             }
+            else if (e.KeyData == (Keys.F | Keys.Control | Keys.Alt))
+            {
+                // The hidden features (Features menu and hidden items) on and off
+                _hiddenFeatureMode = !_hiddenFeatureMode;
+                CheckButtons();
+                AdjustIpatWindowWith();
+            }
         }
 
         private void ResetScanResults()

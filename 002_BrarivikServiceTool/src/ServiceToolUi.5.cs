@@ -436,6 +436,7 @@ toolStripComboBox_IbtpOnOff.SelectedIndex = (this._ibtpScanEnabled) ? 0 : 1;
 toolStripComboBox_MtxpOnOff.SelectedIndex = (this._mtxpScanEnabled) ? 0 : 1;
 toolStripComboBox_DcpOnOff.SelectedIndex = (this._dcpScanEnabled) ? 0 : 1;
 toolStripComboBox_ArgeeOnOff.SelectedIndex = (this._argeeScanEnabled) ? 0 : 1;
+toolStripComboBox_BeepOnOff.SelectedIndex = (this._beepScanEnabled) ? 0 : 1;
 toolStripComboBox_CheckFunctionAvailabilityOnOff.SelectedIndex = (this._checkFunctionAvailability) ? 0 : 1;
 }
 

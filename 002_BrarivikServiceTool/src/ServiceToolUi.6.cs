@@ -420,9 +420,7 @@ namespace Brarivik.ServiceTool
 
         public void ResizeListViewColumns()
         {
-            // Suppresses redrawing while all column widths are changed.
-            _listView.BeginUpdate();
-
+            // No BeginUpdate here: under Mono an auto-resized width reads -1 until the list is laid out.
             // Loop thru all columns
             for (var i = 0; i <= _listView.Columns.Count - 1; i++)
             {
@@ -478,8 +476,6 @@ namespace Brarivik.ServiceTool
                 // should stay at width 0.
                 UpdateColumnVisibility(_expertMode);
             }
-
-            _listView.EndUpdate();
         }
 
         private void ListView_ColumnClick(object sender, ColumnClickEventArgs e)
@@ -705,7 +701,7 @@ namespace Brarivik.ServiceTool
         private void ShowExpertColumns(bool isExpertMode)
         {
             var beepHeader = GetColumnHeader(_listView.Columns, Strings.IdBeep);
-            var argeeHeader = GetColumnHeader(_listView.Columns, Strings.IdArgee);
+            var argeeHeader = GetColumnHeader(_listView.Columns, Strings.IdBusinessLogic);
             var argeeProgramVersionHeader = GetColumnHeader(_listView.Columns, Strings.IdProgramVersion);
             var argeeKernelVersionHeader = GetColumnHeader(_listView.Columns, Strings.IdKernelVersion);
             var modeHeader = GetColumnHeader(_listView.Columns, Strings.IdMode);
