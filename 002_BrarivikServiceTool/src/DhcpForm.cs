@@ -40,7 +40,6 @@ namespace Brarivik.ServiceTool
 
         public DhcpForm()
         {
-            Load += DhcpForm_Load;
             InitializeComponent();
             _ipathelpers = IpatHelpers.HelpersInstance;
             // Seeds the restore text, so unchecking "infinite" before ever checking it shows
@@ -63,7 +62,7 @@ namespace Brarivik.ServiceTool
 
         public void InitLang()
         {
-            Label_Adapter.Text = Strings.IdNetworkReset;
+            Label_Adapter.Text = Strings.IdAdapter;
             Label_LeaseTime.Text = Strings.IdLeaseTimeS;
             Text = Strings.IdDhcpServerSettings;
             Button_WriteToDevice.Text = Strings.IdStartDhcp;
