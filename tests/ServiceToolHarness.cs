@@ -24,6 +24,8 @@ namespace Brarivik.Tests
         public readonly List<string> DialogTexts = new List<string>();
         /// <summary>The answer given to the next dialogs.</summary>
         public DialogResult Answer = DialogResult.OK;
+        /// <summary>Called with each dialog before it is answered, e.g. to fill it in.</summary>
+        public Action<Form> OnDialog;
 
         public ServiceToolHarness(string devicesJson)
         {
@@ -102,6 +104,7 @@ namespace Brarivik.Tests
                 var messageField = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 DialogTexts.Add(string.Join(" ", new[] { dialog.Text, (string)messageField?.GetValue(dialog) }
                     .Concat(AllControls(dialog).Select(c => c.Text))));
+                OnDialog?.Invoke(dialog);
                 dialog.DialogResult = Answer;
             }
         }

@@ -171,7 +171,7 @@ namespace Brarivik.Protocols.Ibtp
         /// <summary>
         /// Sends a raw frame. The addressed device (by the frame's MAC) answers a GOM read (Cmd 12)
         /// with the object's data and a GOM write (Cmd 13) by storing it; anything else gets an error
-        /// answer. Writing the BEEP network wink object (005A0016) makes the device wink its network.
+        /// answer. Writing the BEEP network wink object (005A0016) makes a master and its slaves wink.
         /// </summary>
         public void SendDataViaUdp(byte[] data, IPAddress ipAddress)
         {
@@ -188,10 +188,15 @@ namespace Brarivik.Protocols.Ibtp
                 Array.Copy(answer.GomData, answer.Spare, Math.Min(answer.GomData.Length, answer.Spare.Length));
                 answer.Opcode = 2;
             }
+            else if (device.SupportsGom && request.Cmd == 13 && key.StartsWith("005a0016/"))
+            {
+                foreach (string mac in new[] { device.Mac }.Concat(device.Beep.Master ? device.Beep.Slaves : new List<string>()))
+                    SimulatedNetwork.Change(SimulatedDevice.ParseMac(mac), "winked (BEEP network wink of " + device.Mac + ")", d => { });
+                answer.Opcode = 2;
+            }
             else if (device.SupportsGom && request.Cmd == 13)
             {
-                string what = key.StartsWith("005a0016/") ? "network winked (BEEP)" : "GOM object " + key + " written";
-                SimulatedNetwork.Change(device.MacAddress, what, d => d.Gom[key] = BitConverter.ToString(request.GomData).Replace("-", ""));
+                SimulatedNetwork.Change(device.MacAddress, "GOM object " + key + " written", d => d.Gom[key] = BitConverter.ToString(request.GomData).Replace("-", ""));
                 answer.Opcode = 2;
             }
             if (_listening)
