@@ -9,6 +9,8 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Brarivik.Argee;
+using Brarivik.Argee.ProgramDownload;
+using ArgeeDevice = Brarivik.Argee.ProgramDownload.ArgeeDevice;
 using Brarivik.Common.Types;
 using Brarivik.Protocols.Ibtp;
 using Zenleto.Rfid.RfidSetup.Gui.Hf;
@@ -418,9 +420,27 @@ namespace Brarivik.ServiceTool
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Opens the ARGEE program download tool with one row per selected device.
+        /// </summary>
         private void StartArgeeProgramDownloadTool(Brarivik.Argee.ProgramDownload.DownloadMode downloadMode)
         {
-            throw new NotImplementedException();
+            List<ArgeeDevice> argeeDevices = new List<ArgeeDevice>();
+            foreach (PhysicalAddress macAddress in CopyMacAddressList(_macListOfSelectedDevices))
+            {
+                IPAddress ipAddress = _ipatDeviceManager.GetIpAddress(macAddress, true, false);
+                ViewDevice viewDevice = _ipatDeviceManager.GetViewDevice(macAddress);
+                _argeeCommunicationManager.ArgeeCommunications[_ipatDeviceManager.GetNetworkAdapterIp(macAddress)]
+                    .TryIsLoginValid(macAddress, ipAddress, out ArgeeCommunication.TryIsLoginValidResult loginResult);
+                argeeDevices.Add(new ArgeeDevice
+                {
+                    IpAddress = new ComparableIpAddress(ipAddress.GetAddressBytes()),
+                    DeviceType = viewDevice.Type,
+                    ArgeeKernelVersion = viewDevice.ArgeeKernelVersion ?? new Version(0, 0, 0, 0),
+                    LoginValid = loginResult == ArgeeCommunication.TryIsLoginValidResult.Valid || loginResult == ArgeeCommunication.TryIsLoginValidResult.NotSet
+                });
+            }
+            new ProgramDownloadForm(argeeDevices, downloadMode) { StartPosition = FormStartPosition.CenterParent }.Show(this);
         }
 
         /// <summary>
