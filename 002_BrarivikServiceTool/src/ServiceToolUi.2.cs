@@ -871,8 +871,7 @@ namespace Brarivik.ServiceTool
                             argeeCommunication.NeedPasswordForArgeeDeviceEventHandler -= AskForPassword;
 
                             // Only a valid login leads to a lock change. NoAnswer devices go into
-                            // their own list and are not part of the failure message. Any other
-                            // login result records nothing.
+                            // their own list and are reported as not answering.
                             if (loginResult == ArgeeCommunication.TryToLoginResult.Valid)
                             {
                                 if (argeeCommunication.SetLockState(macAddress, ip, newLockState))
@@ -898,7 +897,12 @@ namespace Brarivik.ServiceTool
                         if(devicesWithFailedWriteProtectionChanged.Count > 0)
                         {
                             failureMessage.AppendLine(Strings.IdFailedToChangeTheWriteProtectionForTheFollowingDeviceS);
-                            failureMessage.Append(string.Join(", ", devicesWithFailedWriteProtectionChanged));
+                            failureMessage.AppendLine(string.Join(", ", devicesWithFailedWriteProtectionChanged));
+                        }
+                        if (devicesWithoutAnswerPasswordInvalid.Count > 0)
+                        {
+                            failureMessage.AppendLine(Strings.IdTheFollowingDeviceSDidNotAnswer);
+                            failureMessage.Append(string.Join(", ", devicesWithoutAnswerPasswordInvalid));
                         }
                         
                         if (failureMessage.Length != 0)
