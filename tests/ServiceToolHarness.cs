@@ -24,6 +24,8 @@ namespace Brarivik.Tests
         public readonly List<string> DialogTexts = new List<string>();
         /// <summary>The answer given to the next dialogs.</summary>
         public DialogResult Answer = DialogResult.OK;
+        /// <summary>Called with each dialog before it is answered, e.g. to fill it in.</summary>
+        public Action<Form> OnDialog;
 
         public ServiceToolHarness(string devicesJson)
         {
@@ -102,6 +104,7 @@ namespace Brarivik.Tests
                 var messageField = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 DialogTexts.Add(string.Join(" ", new[] { dialog.Text, (string)messageField?.GetValue(dialog) }
                     .Concat(AllControls(dialog).Select(c => c.Text))));
+                OnDialog?.Invoke(dialog);
                 dialog.DialogResult = Answer;
             }
         }
@@ -111,6 +114,9 @@ namespace Brarivik.Tests
 
         public void Dispose()
         {
+            // Background reads (e.g. the ARGEE reads after an IBTP answer) report to the window;
+            // under Mono an Invoke on a closed window throws on their thread.
+            Pump(500);
             _dialogTimer.Stop();
             Form.Close();
             Form.Dispose();
