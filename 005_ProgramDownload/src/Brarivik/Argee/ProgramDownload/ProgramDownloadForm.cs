@@ -2,6 +2,7 @@ namespace Brarivik.Argee.ProgramDownload
 {
   using System;
   using System.Collections.Generic;
+  using System.Drawing;
   using System.IO;
   using System.Linq;
   using System.Windows.Forms;
@@ -26,24 +27,27 @@ namespace Brarivik.Argee.ProgramDownload
     /// Initializes a new instance of the <see cref="ProgramDownloadForm" /> class.
     /// </summary>
     /// <param name="argeeDevices">The devices, shown in the order of their IP addresses.</param>
-    /// <param name="downloadMode">What Start writes into the devices.</param>
+    /// <param name="downloadMode">What the button writes into the devices.</param>
     public ProgramDownloadForm(IEnumerable<ArgeeDevice> argeeDevices, DownloadMode downloadMode)
     {
       _downloadMode = downloadMode;
       ArgeeDevices = argeeDevices.OrderBy(x => x.IpAddress).ToList();
       foreach (ArgeeDevice argeeDevice in ArgeeDevices)
       {
+        // The download runs in the order of the rows.
+        argeeDevice.OrderNumber = ArgeeDevices.IndexOf(argeeDevice) + 1;
         argeeDevice.DeviceStatus = ArgeeDevice.DeviceStatusEnum.Ready;
         // ArgeeDevice leaves the login image to its host.
         argeeDevice.LoginValidImage = argeeDevice.LoginValid ? Resources.Checkmark_16_Green : Resources.X_16_Red;
       }
 
       Text = "ARGEE program download";
-      ClientSize = new System.Drawing.Size(760, 260);
+      ClientSize = new Size(760, 260);
       _dataGridView.Dock = DockStyle.Fill;
       _dataGridView.AllowUserToAddRows = false;
       _dataGridView.ReadOnly = true;
       _dataGridView.RowHeadersVisible = false;
+      _dataGridView.BackgroundColor = SystemColors.Window;
       _dataGridView.AutoGenerateColumns = false;
       AddColumn(new DataGridViewTextBoxColumn(), "OrderNumber", "Order", 50);
       AddColumn(new DataGridViewTextBoxColumn(), "IpAddress", "IP address", 110);
@@ -73,10 +77,8 @@ namespace Brarivik.Argee.ProgramDownload
     public void Download(string fileName)
     {
       byte[] program = fileName == null ? new byte[0] : File.ReadAllBytes(fileName);
-      for (int i = 0; i < ArgeeDevices.Count; i++)
+      foreach (ArgeeDevice argeeDevice in ArgeeDevices)
       {
-        ArgeeDevice argeeDevice = ArgeeDevices[i];
-        argeeDevice.OrderNumber = i + 1;
         argeeDevice.DeviceStatus = ArgeeDevice.DeviceStatusEnum.Working;
         argeeDevice.StatusMessage = string.Empty;
         _dataGridView.Refresh();
