@@ -55,7 +55,7 @@ namespace Brarivik.Argee.ProgramDownload
       AddColumn(new DataGridViewTextBoxColumn(), "ArgeeKernelVersion", "Kernel version", 100);
       AddColumn(new DataGridViewImageColumn(), "LoginValidImage", "Login", 50);
       AddColumn(new DataGridViewImageColumn(), "DeviceStatusImage", "Status", 50);
-      AddColumn(new DataGridViewTextBoxColumn(), "StatusMessage", "Message", 250);
+      AddColumn(new DataGridViewTextBoxColumn(), "StatusMessage", "Message", 250).AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
       _dataGridView.DataSource = ArgeeDevices;
 
       _buttonStart.Text = _downloadMode == DownloadMode.SelectedFile ? "Load program..." : "Delete program";
@@ -107,17 +107,18 @@ namespace Brarivik.Argee.ProgramDownload
         {
           bool downloaded = new MtxpFirmwareDownload(mtxpCommunication).DownloadArgeeProgram(program);
           tcpCommunication.Disconnect();
-          return downloaded ? null : "The device refused the program (write protection?).";
+          return downloaded ? null : "The device refused the program.";
         }
       }
     }
 
-    private void AddColumn(DataGridViewColumn column, string propertyName, string headerText, int width)
+    private DataGridViewColumn AddColumn(DataGridViewColumn column, string propertyName, string headerText, int width)
     {
       column.DataPropertyName = propertyName;
       column.HeaderText = headerText;
       column.Width = width;
       _dataGridView.Columns.Add(column);
+      return column;
     }
 
     private void ButtonStart_Click(object sender, EventArgs e)
