@@ -440,7 +440,7 @@ namespace Brarivik.ServiceTool
                     LoginValid = loginResult == ArgeeCommunication.TryIsLoginValidResult.Valid || loginResult == ArgeeCommunication.TryIsLoginValidResult.NotSet
                 });
             }
-            new ProgramDownloadForm(argeeDevices, downloadMode) { StartPosition = FormStartPosition.CenterParent }.Show(this);
+            new ProgramDownloadForm(argeeDevices, downloadMode).Show(this);
         }
 
         /// <summary>
