@@ -114,6 +114,9 @@ namespace Brarivik.Tests
 
         public void Dispose()
         {
+            // Background reads (e.g. the ARGEE reads after an IBTP answer) report to the window;
+            // under Mono an Invoke on a closed window throws on their thread.
+            Pump(500);
             _dialogTimer.Stop();
             Form.Close();
             Form.Dispose();
