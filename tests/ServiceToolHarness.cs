@@ -24,6 +24,8 @@ namespace Brarivik.Tests
         public readonly List<string> DialogTexts = new List<string>();
         /// <summary>The answer given to the next dialogs.</summary>
         public DialogResult Answer = DialogResult.OK;
+        /// <summary>Acts on each dialog before it is answered; a dialog it closes keeps its own answer.</summary>
+        public Action<Form> OnDialog;
 
         public ServiceToolHarness(string devicesJson)
         {
@@ -102,7 +104,11 @@ namespace Brarivik.Tests
                 var messageField = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 DialogTexts.Add(string.Join(" ", new[] { dialog.Text, (string)messageField?.GetValue(dialog) }
                     .Concat(AllControls(dialog).Select(c => c.Text))));
-                dialog.DialogResult = Answer;
+                // A dialog shown again still holds its last answer.
+                dialog.DialogResult = DialogResult.None;
+                OnDialog?.Invoke(dialog);
+                if (dialog.DialogResult == DialogResult.None)
+                    dialog.DialogResult = Answer;
             }
         }
 

@@ -20,7 +20,10 @@ namespace Brarivik.ServiceTool
         /// </summary>
         public bool BufferDecision => _checkBoxConfirmAll.Checked;
 
-        public bool PermissionToMakeChangesWhilePlcConnection { get; private set; }
+        /// <summary>
+        /// True when the last question was answered with OK.
+        /// </summary>
+        public bool PermissionToMakeChangesWhilePlcConnection => DialogResult == DialogResult.OK;
 
         public ActivePlcConnectionForm()
         {
@@ -33,7 +36,6 @@ namespace Brarivik.ServiceTool
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
             AcceptButton = _buttonOk;
             CancelButton = _buttonAbort;
-            _buttonOk.Click += (sender, e) => PermissionToMakeChangesWhilePlcConnection = true;
         }
 
         public void InitializeLanguage()
@@ -48,7 +50,7 @@ namespace Brarivik.ServiceTool
         {
             _labelWarning.Text = warningMessage;
             _checkBoxConfirmAll.Checked = false;
-            PermissionToMakeChangesWhilePlcConnection = false;
+            DialogResult = DialogResult.None;
         }
     }
 }

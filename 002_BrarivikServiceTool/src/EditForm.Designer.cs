@@ -210,6 +210,7 @@ namespace Brarivik.ServiceTool
             this.TextBox_NewName.Size = new System.Drawing.Size(259, 20);
             this.TextBox_NewName.TabIndex = 1;
             this.TextBox_NewName.TextChanged += this.TextBox_NewName_TextChanged;
+            this.TextBox_NewName.KeyPress += this.TextBox_NewName_KeyPress;
             //
             //groupBox_NameChange
             //

@@ -580,7 +580,7 @@ namespace Brarivik.ServiceTool
             IsNameChanged = (_oldName != TextBox_NewName.Text);
             if (_oldIpAddress != null & _oldGateway != null & _oldSubnetMask != null)
             {
-                _isIpConfigurationChanged = (((_oldIpAddress.ToString() != TextBox_Ip.Text) | (_oldGateway.ToString() != TextBox_Gateway.Text)) | (_oldSubnetMask.ToString() != TextBox_SubnetMask.Text));
+                _isIpConfigurationChanged = (((_oldIpAddress.ToString() != Convert.ToString(_isRotaryMode ? TextBox_Ip.Text + Label_LastIpSegment.Text : TextBox_Ip.Text)) | (_oldGateway.ToString() != TextBox_Gateway.Text)) | (_oldSubnetMask.ToString() != TextBox_SubnetMask.Text));
             }
             else if (((_oldIpAddress == null & TextBox_Ip.Text != "") | (_oldGateway == null & TextBox_Gateway.Text != "")) | (_oldSubnetMask == null & TextBox_SubnetMask.Text != ""))
             {

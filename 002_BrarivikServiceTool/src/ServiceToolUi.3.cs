@@ -688,8 +688,8 @@ namespace Brarivik.ServiceTool
 				ipatDevice.Name = "";
 				ipatDevice.IpAddress = iPAddress;
 				ipatDevice.SubNetMask = subNetMask;
-				ipatDevice.NetworkAdapterIp = ipAddress2;
-				ipatDevice.IsDcpDevice = true;
+				ipatDevice.Gateway = ipAddress2;
+				ipatDevice.IsDcpDevice = _ipatDeviceManager.GetIsDcpDevice(macListOfSelectedDevice);
 				_ipatDeviceManager.Add(ipatDevice);
 			}
 			_listView.EndUpdate();

@@ -66,10 +66,13 @@ namespace Brarivik.DeviceStandIn
                 .Distinct()
                 .ToList();
 
-        /// <summary>The device takes the IP configuration (and, if asked, the name) of its factory settings.</summary>
+        /// <summary>
+        /// The device takes the IP configuration (and, if asked, the name) of its factory settings;
+        /// in rotary mode the last segment stays the switch position.
+        /// </summary>
         public static void TakeFactorySettings(SimulatedDevice d, bool name)
         {
-            d.Ip = d.Factory.Ip;
+            d.Ip = d.Mode >= 1 && d.Mode <= 254 ? d.Factory.Ip.Substring(0, d.Factory.Ip.LastIndexOf('.') + 1) + d.Mode : d.Factory.Ip;
             d.Mask = d.Factory.Mask;
             d.Gateway = d.Factory.Gateway;
             if (name)

@@ -172,13 +172,13 @@ namespace Brarivik.Protocols.Dcp
             _stopScan = true;
         }
 
-        /// <summary>A device in rotary mode refuses (its switch sets the address).</summary>
+        /// <summary>A device in rotary mode refuses another last segment than its switch position.</summary>
         public bool SetIpConfiguration(IPAddress networkAdapterIp, PhysicalAddress macAddress, IPAddress ipAddress, IPAddress subnetMask, IPAddress gateway, bool permanent)
         {
             SimulatedDevice device = Device(networkAdapterIp, macAddress);
             if (device == null)
                 return false;
-            if (device.Mode >= 1 && device.Mode <= 254)
+            if (device.Mode >= 1 && device.Mode <= 254 && ipAddress.GetAddressBytes()[3] != device.Mode)
             {
                 Report(DcpStatusId.IdSettingIpConfigurationFailed, Reach.Mac(macAddress));
                 return false;

@@ -115,13 +115,16 @@ namespace Brarivik.Protocols.Ibtp
                 Answer(device, null);
         }
 
-        /// <summary>A device in rotary mode declines; otherwise it takes the configuration and answers with it.</summary>
+        /// <summary>
+        /// A device in rotary mode (its switch position is the last segment) declines another last
+        /// segment; otherwise it takes the configuration and answers with it.
+        /// </summary>
         public bool SetIpConfiguration(PhysicalAddress macAddress, IPAddress currentIpAddress, IPAddress newIpAddress, IPAddress subnetMask, IPAddress gateway)
         {
             SimulatedDevice device = Reach.Device(NetworkAdapterIp, macAddress, "IBTP");
             if (device == null)
                 return false;
-            if (device.Mode >= 1 && device.Mode <= 254)
+            if (device.Mode >= 1 && device.Mode <= 254 && newIpAddress.GetAddressBytes()[3] != device.Mode)
             {
                 ReportStatus(macAddress, ExecutionStatus.DeclinedIpConfigurationChange);
                 return false;
