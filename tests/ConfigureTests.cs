@@ -205,7 +205,7 @@ namespace Brarivik.Tests
         }
 
         [Fact]
-        public void ALegacyResetRecordKeepsTheDeviceOffDcpAndItsAdapters()
+        public void ALegacyResetListsWhatEachDeviceGetsAndKeepsItsProtocolsAndAdapters()
         {
             using (var harness = SearchedHarness(Legacy, Dcp))
             {
@@ -216,6 +216,7 @@ namespace Brarivik.Tests
                 Assert.False(manager.GetIsDcpDevice(ServiceToolHarness.Mac(Legacy)));
                 Assert.Equal(new[] { "192.168.1.254", "255.255.255.0", "0.0.0.0" }, Row(harness, Legacy).Skip(3).Take(3));
                 Assert.Contains(harness.Device(Legacy).Events, e => e.EndsWith("legacy factory reset"));
+                Assert.Equal(new[] { "0.0.0.0", "0.0.0.0" }, Row(harness, Dcp).Skip(3).Take(2));
                 // DCP commands still go to the adapter that found the device.
                 harness.Select(Dcp);
                 Assert.True(harness.Form.SendWink());

@@ -677,7 +677,7 @@ namespace Brarivik.ServiceTool
 					subNetMask = IPAddress.Parse("255.255.255.0");
 				}
 				int? mode = _ipatDeviceManager.GetMode(macListOfSelectedDevice);
-				if (mode.GetValueOrDefault() <= 254 && mode.HasValue)
+				if (mode.GetValueOrDefault() <= 254 && mode > 0)
 				{
 					iPAddress = IPAddress.Parse("192.168.1." + ipAddress.GetAddressBytes()[3]);
 				}
