@@ -24,7 +24,7 @@ namespace Brarivik.Tests
         public readonly List<string> DialogTexts = new List<string>();
         /// <summary>The answer given to the next dialogs.</summary>
         public DialogResult Answer = DialogResult.OK;
-        /// <summary>Called with each dialog before it is answered, e.g. to fill it in.</summary>
+        /// <summary>Acts on each dialog before it is answered; a dialog it closes keeps its own answer.</summary>
         public Action<Form> OnDialog;
 
         public ServiceToolHarness(string devicesJson)
@@ -104,8 +104,11 @@ namespace Brarivik.Tests
                 var messageField = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 DialogTexts.Add(string.Join(" ", new[] { dialog.Text, (string)messageField?.GetValue(dialog) }
                     .Concat(AllControls(dialog).Select(c => c.Text))));
+                // A dialog shown again still holds its last answer.
+                dialog.DialogResult = DialogResult.None;
                 OnDialog?.Invoke(dialog);
-                dialog.DialogResult = Answer;
+                if (dialog.DialogResult == DialogResult.None)
+                    dialog.DialogResult = Answer;
             }
         }
 
@@ -114,9 +117,6 @@ namespace Brarivik.Tests
 
         public void Dispose()
         {
-            // Background reads (e.g. the ARGEE reads after an IBTP answer) report to the window;
-            // under Mono an Invoke on a closed window throws on their thread.
-            Pump(500);
             _dialogTimer.Stop();
             Form.Close();
             Form.Dispose();
