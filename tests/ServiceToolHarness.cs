@@ -96,10 +96,15 @@ namespace Brarivik.Tests
             }
         }
 
+        /// <summary>Dialogs answered while they are shown; a dialog leaves it when it is hidden.</summary>
+        private readonly HashSet<Form> _answered = new HashSet<Form>();
+
         private void AnswerDialogs()
         {
-            foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal).ToList())
+            foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal && f.Visible && !_answered.Contains(f)).ToList())
             {
+                _answered.Add(dialog);
+                dialog.VisibleChanged += (s, e) => _answered.Remove(dialog);
                 // Mono's message box draws its text itself and keeps it in a field.
                 var messageField = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 DialogTexts.Add(string.Join(" ", new[] { dialog.Text, (string)messageField?.GetValue(dialog) }
@@ -117,6 +122,9 @@ namespace Brarivik.Tests
 
         public void Dispose()
         {
+            // Background reads (e.g. the ARGEE reads after an IBTP answer) report to the window;
+            // under Mono an Invoke on a closed window throws on their thread.
+            Pump(1000);
             _dialogTimer.Stop();
             Form.Close();
             Form.Dispose();

@@ -7,6 +7,7 @@ dotnet build Brarivik.slnx -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
+rm -f tests/bin/results.xml
 set +e
 xvfb-run -a mono "$runner" tests/bin/Debug/Brarivik.Tests.dll -noshadow -parallel none -xml tests/bin/results.xml "$@"
 code=$?
