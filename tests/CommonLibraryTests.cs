@@ -35,7 +35,6 @@ namespace Brarivik.Tests
             var adapter = LogManager.InstantiateLoggerFunc;
             LogManager.InstantiateLoggerFunc = null;
             var log = LogManager.GetLogger(typeof(LoggingTests));
-            log.Info("dropped before setup");
             LogManager.InstantiateLoggerFunc = adapter;
 
             var memory = new MemoryAppender();

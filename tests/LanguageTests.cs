@@ -23,28 +23,6 @@ namespace Brarivik.Tests
             return (LanguageDefinition)item.Tag;
         }
 
-        [Fact]
-        public void ChoosingALanguageSavesItShowsItsFlagAndRelabelsTheWindow()
-        {
-            using (var h = new ServiceToolHarness(Devices))
-            {
-                try
-                {
-                    LanguageDefinition german = Choose(h, "de-DE");
-                    Settings.Default.Reload();
-                    Assert.Equal("de-DE", Settings.Default.LanguageId);
-                    Assert.Same(german.Image, h.Form.ButtonLanguage.Image);
-                    Assert.Equal("de-DE", Thread.CurrentThread.CurrentUICulture.Name);
-                    Assert.Equal(Strings.IdSearch + " (F5)", h.Form.ButtonSearch.Text);
-                    Assert.Equal(Strings.IdMacAddress, h.Form._listView.Columns.Cast<ColumnHeader>().ElementAt(1).Text);
-                }
-                finally
-                {
-                    Choose(h, "en-US");
-                }
-            }
-        }
-
         [Theory]
         [InlineData("en-US", "Search (F5)", "MAC address", "Service Tool")]
         [InlineData("zh-CN", "搜索 (F5)", "MAC 地址", "服务工具")]
@@ -53,13 +31,17 @@ namespace Brarivik.Tests
         [InlineData("fr-FR", "Rechercher (F5)", "Adresse MAC", "Outil de service")]
         [InlineData("it-IT", "Cerca (F5)", "Indirizzo MAC", "Strumento di servizio")]
         [InlineData("pt-PT", "Procurar (F5)", "Endereço MAC", "Ferramenta de serviço")]
-        public void EachLanguageOfTheMenuShowsItsOwnTexts(string culture, string search, string macColumn, string title)
+        public void ChoosingALanguageSavesItShowsItsFlagAndItsOwnTexts(string culture, string search, string macColumn, string title)
         {
             using (var h = new ServiceToolHarness(Devices))
             {
                 try
                 {
-                    Choose(h, culture);
+                    LanguageDefinition language = Choose(h, culture);
+                    Settings.Default.Reload();
+                    Assert.Equal(culture, Settings.Default.LanguageId);
+                    Assert.Same(language.Image, h.Form.ButtonLanguage.Image);
+                    Assert.Equal(culture, Thread.CurrentThread.CurrentUICulture.Name);
                     Assert.Equal(search, h.Form.ButtonSearch.Text);
                     Assert.Equal(macColumn, h.Form._listView.Columns.Cast<ColumnHeader>().ElementAt(1).Text);
                     Assert.StartsWith(title + " - ", h.Form.Text);

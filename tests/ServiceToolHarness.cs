@@ -69,9 +69,6 @@ namespace Brarivik.Tests
         public T Get<T>(string field) =>
             (T)typeof(ServiceToolUi).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
 
-        public void Set(string field, object value) =>
-            typeof(ServiceToolUi).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(Form, value);
-
         public static PhysicalAddress Mac(string mac) => SimulatedDevice.ParseMac(mac);
 
         /// <summary>Runs the message loop for about this long.</summary>

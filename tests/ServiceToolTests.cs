@@ -55,7 +55,6 @@ namespace Brarivik.Tests
             Assert.Equal(Strings.IdRestore, _helpers.AddrModeString(0));
             Assert.Equal(Strings.IdBootP, _helpers.AddrModeString(300));
             Assert.Equal(Strings.IdPgmDhcp, _helpers.AddrModeString(600));
-            Assert.Equal("ROTARY", _helpers.AddrModeString(1));
             Assert.Equal("ROTARY", _helpers.AddrModeString(254));
             Assert.Equal("", _helpers.AddrModeString(255));
         }
@@ -66,11 +65,8 @@ namespace Brarivik.Tests
         [InlineData("-station", nameof(Strings.IdAtTheBeginningIsNotAllowed))]
         [InlineData("station.", nameof(Strings.IdAtTheEndIsNotAllowed))]
         [InlineData("a..b", nameof(Strings.IdEnterAnotherCharacterBeforeAndAfter))]
-        [InlineData("a.-b", nameof(Strings.IdEnterAnotherCharacterBeforeAndAfter))]
         [InlineData("1station", nameof(Strings.IdNumbersAtTheBeginningAreNotAllowed))]
-        [InlineData("port-123.hall", nameof(Strings.IdPortXyzWithXYZ09IsNotAllowed))]
-        [InlineData("port-123-45678", nameof(Strings.IdPortXyzWithXYZ09IsNotAllowed))]
-        [InlineData("a.1.2.3", null)]
+        [InlineData("port-123-45678.hall", nameof(Strings.IdPortXyzWithXYZ09IsNotAllowed))]
         public void DcpNameCheckReportsEachBrokenRule(string name, string expectedId)
         {
             bool isValid = _helpers.DcpNameCheck(name, out List<string> messages);

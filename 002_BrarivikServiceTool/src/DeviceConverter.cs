@@ -116,7 +116,6 @@ namespace Brarivik.ServiceTool
                 IpAddress = argeeDevice.IpAddress,
                 NetworkAdapterIp = argeeDevice.NetworkAdapterIp,
                 IsArgeeDevice = true,
-                IsArgeeCapable = true,
                 IsArgeeRunning = argeeDevice.IsRunning,
                 IsArgeeLocked = argeeDevice.IsLocked,
                 ArgeeProgramTitle = argeeDevice.ProgramTitle ?? "",

@@ -23,7 +23,6 @@ namespace Brarivik.Common.FirmwareDownload.Model
     public class GatewayDescription
     {
         public string ModuleType { get; set; }
-        public string Name { get; set; }
     }
 }
 

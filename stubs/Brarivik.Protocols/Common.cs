@@ -72,7 +72,7 @@ namespace Brarivik.DeviceStandIn
         /// </summary>
         public static void TakeFactorySettings(SimulatedDevice d, bool name)
         {
-            d.Ip = d.Mode >= 1 && d.Mode <= 254 ? d.Factory.Ip.Substring(0, d.Factory.Ip.LastIndexOf('.') + 1) + d.Mode : d.Factory.Ip;
+            d.Ip = d.Rotary ? d.Factory.Ip.Substring(0, d.Factory.Ip.LastIndexOf('.') + 1) + d.Mode : d.Factory.Ip;
             d.Mask = d.Factory.Mask;
             d.Gateway = d.Factory.Gateway;
             if (name)
@@ -96,13 +96,11 @@ namespace Brarivik.DeviceStandIn
 
         private static bool DeletesProgram(SimulatedDevice d) => !d.Argee.Locked && d.Argee.Program != "";
 
-        public static string Mac(PhysicalAddress mac) => mac == null ? "" : SimulatedDevice.FormatMac(mac);
-
         /// <summary>An answer arrives a little later on another thread, as from the network.</summary>
-        public static void Later(Action answer, int delayMs = 20) =>
+        public static void Later(Action answer) =>
             ThreadPool.QueueUserWorkItem(_ =>
             {
-                Thread.Sleep(delayMs);
+                Thread.Sleep(20);
                 try { answer(); }
                 catch (Exception e) { LogManager.GetLogger(typeof(Reach)).Error(e.ToString()); }
             });

@@ -49,6 +49,7 @@ namespace PropertyGridEx
 
         public bool AutoSizeProperties { get; set; }
 
+        /// <summary>The base property is protected; hosts set it.</summary>
         public new bool DrawFlatToolbar
         {
             get { return base.DrawFlatToolbar; }
@@ -87,11 +88,7 @@ namespace PropertyGridEx
     {
         public int Add(CustomProperty customProperty) => List.Add(customProperty);
 
-        public CustomProperty this[int index]
-        {
-            get { return (CustomProperty)List[index]; }
-            set { List[index] = value; }
-        }
+        public CustomProperty this[int index] => (CustomProperty)List[index];
 
         public PropertyDescriptorCollection GetProperties(Attribute[] attributes) =>
             new PropertyDescriptorCollection(List.Cast<CustomProperty>()

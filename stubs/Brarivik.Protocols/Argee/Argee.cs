@@ -32,13 +32,11 @@ namespace Brarivik.Argee
 
     public class NeedPasswordForArgeeDeviceEventArgs : EventArgs
     {
-        public NeedPasswordForArgeeDeviceEventArgs(PhysicalAddress macAddress, IPAddress ipAddress)
+        public NeedPasswordForArgeeDeviceEventArgs(IPAddress ipAddress)
         {
-            MacAddress = macAddress;
             IpAddress = ipAddress;
         }
 
-        public PhysicalAddress MacAddress { get; }
         public IPAddress IpAddress { get; }
         public string Password { get; set; }
         public bool IsPasswordTyped { get; set; }
@@ -185,7 +183,7 @@ namespace Brarivik.Argee
                 return TryToLoginResult.Valid;
             for (int i = 0; i < attempts; i++)
             {
-                NeedPasswordForArgeeDeviceEventArgs e = new NeedPasswordForArgeeDeviceEventArgs(macAddress, ipAddress);
+                NeedPasswordForArgeeDeviceEventArgs e = new NeedPasswordForArgeeDeviceEventArgs(ipAddress);
                 NeedPasswordForArgeeDeviceEventHandler?.Invoke(this, e);
                 if (!e.IsPasswordTyped)
                     return TryToLoginResult.Invalid;
@@ -206,7 +204,7 @@ namespace Brarivik.Argee
                 LoggedIn[macAddress] = true;
             else
                 LoggedIn.TryRemove(macAddress, out bool _);
-            SimulatedNetwork.Record(Reach.Mac(macAddress) + " (" + device.Ip + "): web login " + (valid ? "valid" : "refused, logged out"));
+            SimulatedNetwork.Record(device.Mac + " (" + device.Ip + "): web login " + (valid ? "valid" : "refused, logged out"));
             return valid;
         }
 

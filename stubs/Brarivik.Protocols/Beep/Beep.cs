@@ -20,8 +20,6 @@ namespace Brarivik.Features.BEEP.Fbeep
 {
     public enum FbeepError
     {
-        None,
-        NoAnswer
     }
 }
 

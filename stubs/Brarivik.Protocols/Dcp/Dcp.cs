@@ -25,8 +25,6 @@ namespace Brarivik.Protocols.Dcp.Enums
 
     public enum StatusSeverity
     {
-        Info,
-        Warning,
         Error
     }
 
@@ -34,31 +32,7 @@ namespace Brarivik.Protocols.Dcp.Enums
     public enum DcpStatusId
     {
         IdOpeningNetworkCardFailed,
-        IdClosingNetworkCardFailed,
-        IdNetworkCardNotFound,
-        IdSendingPackedFailed,
-        IdSendingPackedForScanFailed,
-        IdSendingPackedForWinkFailed,
-        IdSendingPackedForFactoryResetFailed,
-        IdSendingPackedToSetIpFailed,
-        IdSendingPackedToSetNameFailed,
-        IdDestinationMacLength,
-        IdSourceMacLength,
-        IdDeviceIdWrongNumberOfBytes,
-        IdVendorIdWrongNumberOfBytes,
-        IdResponseDelayWrongNumberOfBytes,
-        IdDeviceTypeTooLong,
-        IdNameTooLong,
-        IdNameWithInvalidCharacters,
-        IdNameWithIpFormat,
-        IdNameWithNumericStartingLabel,
-        IdNameWithTooLongLabel,
-        IdNameWithWrongBeginning,
-        IdNameWrongFirstCharacter,
-        IdNameWrongLastCharacter,
-        IdFactoryResetFailed,
-        IdSettingIpConfigurationFailed,
-        IdSettingNameFailed
+        IdSettingIpConfigurationFailed
     }
 }
 
@@ -178,9 +152,9 @@ namespace Brarivik.Protocols.Dcp
             SimulatedDevice device = Device(networkAdapterIp, macAddress);
             if (device == null)
                 return false;
-            if (device.Mode >= 1 && device.Mode <= 254 && ipAddress.GetAddressBytes()[3] != device.Mode)
+            if (device.Rotary && ipAddress.GetAddressBytes()[3] != device.Mode)
             {
-                Report(DcpStatusId.IdSettingIpConfigurationFailed, Reach.Mac(macAddress));
+                Report(DcpStatusId.IdSettingIpConfigurationFailed, device.Mac);
                 return false;
             }
             return SimulatedNetwork.Change(macAddress, "took IP configuration " + ipAddress + "/" + subnetMask + " gateway " + gateway + (permanent ? "" : " (temporary)"), d =>

@@ -23,6 +23,8 @@ namespace Brarivik.DeviceStandIn
         public bool TypeOverMtxpOnly { get; set; }
         /// <summary>Address mode: 0 restore, 1..254 rotary switch, 300 BootP, 400 DHCP, 500 PGM, 600 PGM/DHCP, 700 Profinet.</summary>
         public int Mode { get; set; }
+        /// <summary>In rotary mode the last segment of the IP is the switch position.</summary>
+        [JsonIgnore] public bool Rotary => Mode >= 1 && Mode <= 254;
         /// <summary>IP of the network adapter that reaches the device.</summary>
         public string Adapter { get; set; } = "127.0.0.1";
         /// <summary>Protocols the device answers: IBTP, DCP, MTXP, DHCP (a DHCP client), EIP, BEEP.</summary>
@@ -57,9 +59,6 @@ namespace Brarivik.DeviceStandIn
 
         public static PhysicalAddress ParseMac(string mac) =>
             mac == null ? null : PhysicalAddress.Parse(mac.Replace(":", "").Replace("-", "").ToUpperInvariant());
-
-        public static string FormatMac(PhysicalAddress mac) =>
-            string.Join(":", mac.GetAddressBytes().Select(b => b.ToString("X2")));
 
         private static IPAddress ParseIp(string ip) => IPAddress.TryParse(ip ?? "", out var address) ? address : null;
     }

@@ -29,7 +29,7 @@ namespace Brarivik.DeviceStandIn
         /// <summary>
         /// The devices file: DEVICES_FILE, else devices.json beside the program.
         /// </summary>
-        public static string FilePath => Environment.GetEnvironmentVariable("DEVICES_FILE") is string path && path != ""
+        private static string FilePath => Environment.GetEnvironmentVariable("DEVICES_FILE") is string path && path != ""
             ? path
             : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "devices.json");
 
@@ -62,7 +62,7 @@ namespace Brarivik.DeviceStandIn
             return Change(d => ip.Equals(d.IpAddress), what, change);
         }
 
-        public static bool Change(Func<SimulatedDevice, bool> match, string what, Action<SimulatedDevice> change)
+        private static bool Change(Func<SimulatedDevice, bool> match, string what, Action<SimulatedDevice> change)
         {
             lock (FileLock)
             {

@@ -124,7 +124,7 @@ namespace Brarivik.Protocols.Ibtp
             SimulatedDevice device = Reach.Device(NetworkAdapterIp, macAddress, "IBTP");
             if (device == null)
                 return false;
-            if (device.Mode >= 1 && device.Mode <= 254 && newIpAddress.GetAddressBytes()[3] != device.Mode)
+            if (device.Rotary && newIpAddress.GetAddressBytes()[3] != device.Mode)
             {
                 ReportStatus(macAddress, ExecutionStatus.DeclinedIpConfigurationChange);
                 return false;
