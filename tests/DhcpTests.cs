@@ -87,6 +87,10 @@ namespace Brarivik.Tests
                 Assert.False(h.Get<DhcpServer>("_dhcpServer").IsDhcpServerRunning);
                 ServiceToolHarness.Pump(1200);
                 Assert.Equal("127.0.0.13", h.Device("00:07:46:10:00:03").Ip);
+                // The tool knows the server stopped: the next click opens the DHCP form again.
+                Assert.Equal(Strings.IdStartDhcpMenu, h.Form.Button_DHCP.Text);
+                h.Form.Button_DHCP.PerformClick();
+                Assert.Equal(2, h.DialogTexts.Count(t => t.Contains(Strings.IdAdapter)));
                 File.Delete(list);
             }
         }

@@ -87,11 +87,16 @@ namespace Brarivik.Tests
                 // F7 does not check the button.
                 harness.Call("StartEipTool");
                 Assert.Empty(harness.DialogTexts);
+                // A check that ends after another device was selected records the device it checked.
+                PhysicalAddress mac = ServiceToolHarness.Mac("00:07:46:30:00:01");
+                var manager = harness.Get<IpatDeviceManager>("_ipatDeviceManager");
+                harness.Call("CheckIfDeviceSupportsEthernetIpConfiguration", mac);
+                Assert.True(manager.GetSupportsEthernetIpConfiguration(mac));
+                Assert.False(manager.GetSupportsEthernetIpConfiguration(ServiceToolHarness.Mac("00:07:46:30:00:03")));
 
                 harness.Select("00:07:46:30:00:01");
                 ServiceToolHarness.WaitFor(() => harness.Get<ToolStripButton>("toolStripButton_PortConfiguration").Enabled);
-                PhysicalAddress mac = ServiceToolHarness.Mac("00:07:46:30:00:01");
-                harness.Get<IpatDeviceManager>("_ipatDeviceManager").Add(new IpatDevice { Identifier = mac, MacAddress = mac, EthernetIpConfigurationWarning = "Ports restart" });
+                manager.Add(new IpatDevice { Identifier = mac, MacAddress = mac, EthernetIpConfigurationWarning = "Ports restart" });
                 harness.Answer = DialogResult.Yes;
                 harness.Call("StartEipTool");
                 Assert.Equal(2, harness.DialogTexts.Count);

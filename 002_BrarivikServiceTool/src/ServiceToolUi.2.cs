@@ -761,8 +761,8 @@ namespace Brarivik.ServiceTool
                 if (eipCommunication.SupportsEthernetIpConfiguration(deviceIpAddress))
                 {
                     IpatDevice ipatDevice = new IpatDevice();
-                    ipatDevice.Identifier = _macOfSelectedDevice;
-                    ipatDevice.MacAddress = _macOfSelectedDevice;
+                    ipatDevice.Identifier = identifier;
+                    ipatDevice.MacAddress = _ipatDeviceManager.GetMacAddress(identifier);
                     ipatDevice.SupportsEthernetIpConfiguration = true;
                     _ipatDeviceManager.Add(ipatDevice);
                     CheckButtons();

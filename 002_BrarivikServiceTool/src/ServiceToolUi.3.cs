@@ -357,6 +357,10 @@ namespace Brarivik.ServiceTool
 				ShowMessageBox("Failed to import assignment list for DHCP server. Server will be stopped and assigment list cleared.", MessageBoxIcon.Hand);
 				log.Warn("Failed to import assignment list for DHCP server. Server will be stopped and assigment list cleared.");
 				_dhcpServer.Stop();
+				_isDhcpServerActive = false;
+				UpdateStatusLabel();
+				UpdateDhcpButton();
+				CheckButtons();
 			}
 		}
 

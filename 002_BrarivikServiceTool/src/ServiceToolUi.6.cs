@@ -662,9 +662,10 @@ namespace Brarivik.ServiceTool
                 // only when the feature is enabled and support is not yet known.
                 if (_macOfSelectedDevice != null && Properties.Settings.Default.EthernetIpFeaturesActive && !_ipatDeviceManager.GetSupportsEthernetIpConfiguration(_macOfSelectedDevice))
                 {
+                    var macOfCheckedDevice = _macOfSelectedDevice;
                     var checkIfDeviceSupportsEip = new Thread(() =>
                     {
-                        CheckIfDeviceSupportsEthernetIpConfiguration(_macOfSelectedDevice);
+                        CheckIfDeviceSupportsEthernetIpConfiguration(macOfCheckedDevice);
                     });
 
                     checkIfDeviceSupportsEip.Start();

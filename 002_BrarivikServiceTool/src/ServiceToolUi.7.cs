@@ -227,12 +227,12 @@ namespace Brarivik.ServiceTool
         }
 
         /// <summary>
-        /// Logs into the device's web server, asking for the password if the default one fails.
-        /// The factory reset is sent only after a valid login.
+        /// A device without ARGEE has no web server and passes. An ARGEE device is logged into,
+        /// with the password asked for if the default one fails; it is reset only after a valid login.
         /// </summary>
         private bool CheckDeviceAndTryToLoginForFactoryReset(PhysicalAddress macAddress)
         {
-            return TryToLogIn(macAddress) == ArgeeCommunication.TryToLoginResult.Valid;
+            return !_ipatDeviceManager.GetIsArgeeDevice(macAddress) || TryToLogIn(macAddress) == ArgeeCommunication.TryToLoginResult.Valid;
         }
 
         private ArgeeCommunication.TryToLoginResult TryToLogIn(PhysicalAddress macAddress)

@@ -142,7 +142,7 @@ namespace Brarivik.CommandLine.Common
         /// </summary>
         public void WriteStatusMessage(string message, bool clearLine = true)
         {
-            // Unlike WriteStatusMessageLine, this returns for every message in silent mode and
+            // Like WriteStatusMessageLine, this writes nothing in silent mode; unlike it, it
             // logs nothing.
             if (IsSilent)
                 return;
