@@ -12,17 +12,19 @@ namespace Brarivik.Tests
     /// <summary>
     /// The ARGEE jobs of the service tool and the program download tool, on a device with its own
     /// web-server password (A, running a program) and one with the default password that answers
-    /// no MTXP (B).
+    /// no MTXP (B), beside a device without ARGEE (C).
     /// </summary>
     public class ArgeeTests
     {
         private const string A = "00:07:46:10:00:01";
         private const string B = "00:07:46:10:00:02";
+        private const string C = "00:07:46:10:00:03";
         private const string Devices = @"[
   { ""mac"": """ + A + @""", ""ip"": ""127.0.0.11"", ""type"": ""TBEN-S1-8DXP"", ""version"": ""3.4.1.0"", ""mode"": 500, ""protocols"": [ ""IBTP"", ""MTXP"" ],
     ""argee"": { ""present"": true, ""running"": true, ""title"": ""Conveyor"", ""kernelVersion"": ""1.2.3.0"", ""password"": ""secret"", ""program"": ""conveyor"" } },
   { ""mac"": """ + B + @""", ""ip"": ""127.0.0.12"", ""type"": ""TBEN-S2-4IOL"", ""version"": ""3.6.0.0"", ""mode"": 500, ""protocols"": [ ""IBTP"" ],
-    ""argee"": { ""present"": true, ""kernelVersion"": ""3.2.0.0"", ""password"": ""<default-webserver-password>"" } }
+    ""argee"": { ""present"": true, ""kernelVersion"": ""3.2.0.0"", ""password"": ""<default-webserver-password>"" } },
+  { ""mac"": """ + C + @""", ""ip"": ""127.0.0.13"", ""type"": ""FEN-4DI"", ""mode"": 500, ""protocols"": [ ""IBTP"" ] }
 ]";
 
         private static ServiceToolHarness Start(params string[] macs)
@@ -99,7 +101,7 @@ namespace Brarivik.Tests
         }
 
         [Fact]
-        public void DisablingTheProgramStopsItAndRestartsTheDevice()
+        public void DisablingTheProgramStopsItAndRestartsTheDeviceAndEnablingRunsItAgain()
         {
             using (var h = Start(A))
             {
@@ -110,6 +112,61 @@ namespace Brarivik.Tests
 
                 Assert.False(h.Device(A).Argee.Running);
                 Assert.Contains(h.Device(A).Events, e => e.EndsWith("ARGEE program stopped"));
+
+                h.Call("EnableARGEEProgramToolStripMenuItem_Click", h.Form, EventArgs.Empty);
+                ServiceToolHarness.WaitFor(() => h.Device(A).Argee.Running);
+                Assert.Single(h.Device(A).Events, e => e.EndsWith("rebooted"));
+            }
+        }
+
+        [Fact]
+        public void LogoutEndsTheWebServerLoginAndLoginRenewsIt()
+        {
+            using (var h = Start(B))
+            {
+                const string Login = "loginToolStripMenuItem_Login_Click", Read = "readLoginStatusToolStripMenuItem_ReadLoginStatus_Click";
+                var steps = new[] { (Login, " Valid"), (Read, "IsLoginValid = Valid"), ("logoutToolStripMenuItem_Logout_Click", null),
+                    (Read, "IsLoginValid = Invalid"), (Login, " Valid"), (Read, "IsLoginValid = Valid") };
+                foreach (var (item, message) in steps)
+                {
+                    h.Call(item, h.Form, EventArgs.Empty);
+                    if (message != null)
+                        Assert.Contains(message, h.DialogTexts.Last());
+                }
+                Assert.Equal(5, h.DialogTexts.Count);
+            }
+        }
+
+        [Fact]
+        public void CombinedFactoryResetOfAProgramDeviceNamesTheProgramAndNeedsTheWebPassword()
+        {
+            using (var h = Start(A))
+            {
+                h.Answer = DialogResult.Yes;
+                h.OnDialog = Type("wrong");
+                h.Call("ButtonCombinedFactoryReset");
+                Assert.Contains(Strings.IdTheArgeeProgramWillBeDeletedBecauseTheArgeeWriteProtectionIsNotSet, h.DialogTexts[0]);
+                Assert.Equal("conveyor", h.Device(A).Argee.Program);
+
+                h.OnDialog = Type("secret");
+                h.Call("ButtonCombinedFactoryReset");
+                Assert.Contains(h.Device(A).Events, e => e.EndsWith("reset to factory settings, ARGEE program deleted"));
+                Assert.Equal("127.0.0.254", h.Device(A).Ip);
+            }
+        }
+
+        [Fact]
+        public void CompleteFactoryResetLogsInWhereNeededAndResetsEachDevice()
+        {
+            using (var h = Start(A, C))
+            {
+                h.Answer = DialogResult.Yes;
+                h.OnDialog = Type("secret");
+                h.Call("ButtonFactoryReset");
+
+                Assert.Single(h.DialogTexts, t => t.Contains(Strings.IdTheDevicePasswordIsRequiredToPerformTheActionForIp + " 127.0.0.11"));
+                Assert.Contains(h.Device(A).Events, e => e.EndsWith("reset to factory settings, ARGEE program deleted"));
+                Assert.Contains(h.Device(C).Events, e => e.EndsWith("reset to factory settings"));
             }
         }
 

@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using Brarivik.DeviceStandIn;
 using Brarivik.ServiceTool;
+using log4net.Appender;
+using log4net.Repository.Hierarchy;
 using Xunit;
 
 namespace Brarivik.Tests
@@ -220,6 +222,73 @@ namespace Brarivik.Tests
                 // DCP commands still go to the adapter that found the device.
                 harness.Select(Dcp);
                 Assert.True(harness.Form.SendWink());
+            }
+        }
+
+        [Fact]
+        public void RebootReachesEachDeviceAndADeviceThatDoesNotAnswerStopsItBeforeAnythingIsSent()
+        {
+            using (var harness = SearchedHarness(Gateway, Ibtp))
+            {
+                harness.Call("ButtonPowerResetClick");
+                Assert.Contains(harness.Device(Gateway).Events, e => e.EndsWith("rebooted"));
+                Assert.Contains(harness.Device(Ibtp).Events, e => e.EndsWith("rebooted"));
+
+                Unplug(Ibtp);
+                harness.Call("ButtonPowerResetClick");
+
+                Assert.Contains(Strings.IdTheFollowingDeviceSDidNotAnswer, harness.DialogTexts.Single());
+                Assert.Contains("00:07:46:30:00:01", harness.DialogTexts[0]);
+                Assert.Single(harness.Device(Gateway).Events, e => e.EndsWith("rebooted"));
+            }
+        }
+
+        [Fact]
+        public void FactoryResetsOfADeviceWithoutArgeeNeedNoLogin()
+        {
+            using (var harness = SearchedHarness(Ibtp))
+            {
+                harness.Answer = DialogResult.Yes;
+                harness.Call("ButtonCombinedFactoryReset");
+                Assert.Contains(harness.Device(Ibtp).Events, e => e.EndsWith("reset to factory settings"));
+                Assert.Equal("127.0.0.254", harness.Device(Ibtp).Ip);
+
+                harness.Call("ButtonFactoryReset");
+                Assert.Equal(2, harness.Device(Ibtp).Events.Count(e => e.EndsWith("reset to factory settings")));
+                Assert.DoesNotContain(harness.DialogTexts, t => t.Contains(Strings.IdTheDevicePasswordIsRequiredToPerformTheActionForIp));
+            }
+        }
+
+        [Fact]
+        public void RfidReaderSetupOpensForTheSelectedDevice()
+        {
+            using (var harness = SearchedHarness(Gateway))
+            {
+                harness.Call("toolStripMenuItem_RfidHfReaderSetup_Click", harness.Form, EventArgs.Empty);
+                Assert.Contains("127.0.0.35", harness.DialogTexts.Single());
+            }
+        }
+
+        [Fact]
+        public void ActiveProtocolsAndTheInternalDeviceListShowWhatTheToolHolds()
+        {
+            using (var harness = SearchedHarness(Plc))
+            {
+                var memory = new MemoryAppender();
+                var root = ((Hierarchy)log4net.LogManager.GetRepository()).Root;
+                root.AddAppender(memory);
+                harness.Call("ListToolStripMenuItem_LogInteralDeviceList_Click", harness.Form, EventArgs.Empty);
+                root.RemoveAppender(memory);
+                var lines = memory.GetEvents().Select(e => e.RenderedMessage).ToList();
+                Assert.Contains(new IpatDevice().CsvHeader, lines);
+                Assert.Contains(lines, l => l.StartsWith("000746300004\t127.0.0.1\t000746300004\t127.0.0.34\t"));
+
+                harness.Call("ToolStripMenuItem_ShowActiveProtocols_Click", harness.Form, EventArgs.Empty);
+                harness.Select(Ibtp);
+                harness.Call("ToolStripMenuItem_ShowActiveProtocols_Click", harness.Form, EventArgs.Empty);
+
+                Assert.Contains("Protocols active: True" + Environment.NewLine + "ModbusTcp", harness.DialogTexts[0]);
+                Assert.Contains("Protocols active: False" + Environment.NewLine + "None", harness.DialogTexts[1]);
             }
         }
 

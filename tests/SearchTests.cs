@@ -59,6 +59,46 @@ namespace Brarivik.Tests
         }
 
         [Fact]
+        public void EscStopsARunningSearchAndTheListKeepsWhatWasFound()
+        {
+            using (var harness = new ServiceToolHarness("[" + Device("00:07:46:30:00:14", "127.0.0.44", "\"IBTP\"") + "]"))
+            {
+                harness.Form.ButtonSearch.PerformClick();
+                ServiceToolHarness.WaitFor(() => harness.Rows().Count == 1, 2000);
+                Assert.True(harness.Get<bool>("_isScanning"));
+
+                harness.Form.IpAddressToolUiKeyDown(new KeyEventArgs(Keys.Escape));
+
+                Assert.False(harness.Get<bool>("_isScanning"));
+                Assert.False(harness.Form.TimerScan.Enabled);
+                Assert.Equal("127.0.0.44", harness.Rows().Single()[3]);
+            }
+        }
+
+        [Fact]
+        public void DoubleClickOnTheIpOfADeviceThatMissesThePingOrHasAConflictOpensNoPage()
+        {
+            // A ping to the loopback broadcast address is refused on this machine.
+            string json = "[" + string.Join(",", Device("00:07:46:30:00:15", "127.255.255.255", "\"IBTP\""),
+                Device("00:07:46:30:00:16", "127.0.0.45", "\"IBTP\""), Device("00:07:46:30:00:17", "127.0.0.45", "\"IBTP\"")) + "]";
+            using (var harness = new ServiceToolHarness(json))
+            {
+                harness.Search();
+                foreach (string mac in new[] { "00:07:46:30:00:15", "00:07:46:30:00:16" })
+                {
+                    harness.Select(mac);
+                    Rectangle ipCell = harness.Form._listView.SelectedItems[0].SubItems[3].Bounds;
+                    harness.Form.LvMouseClick(new MouseEventArgs(MouseButtons.Left, 1, ipCell.X + ipCell.Width / 2, ipCell.Y + ipCell.Height / 2, 0));
+                    harness.Form.ListViewDoubleClick();
+                }
+
+                Assert.Equal(2, harness.DialogTexts.Count);
+                Assert.Contains(Strings.IdIsTheListedDeviceInTheCorrectSubnet, harness.DialogTexts[0]);
+                Assert.Contains(Strings.IdTheWebsiteOfTheDeviceCannotBeOpenedCurrentDeviceHasAnIpConflict, harness.DialogTexts[1]);
+            }
+        }
+
+        [Fact]
         public void DevicesThatAnswerNoEnabledProtocolAreNotListed()
         {
             string json = "[" + string.Join(",", Device("00:07:46:30:00:21", "127.0.0.51", "\"IBTP\", \"DCP\""),

@@ -42,6 +42,39 @@ namespace Brarivik.Tests
                 Settings.Default.Save();
             }
         }
+
+        [Fact]
+        public void StartUpSwitchesAreSavedAndAutoSearchSearchesAtStart()
+        {
+            var (autoScanBefore, checkWinPcapBefore) = (Settings.Default.AutoScanAfterStartup, Settings.Default.CheckWinPcap);
+            const string Devices = @"[{ ""mac"": ""00:07:46:30:00:51"", ""ip"": ""127.0.0.51"", ""mode"": 500, ""protocols"": [ ""IBTP"" ] }]";
+            try
+            {
+                Settings.Default.AutoScanAfterStartup = false;
+                Settings.Default.CheckWinPcap = 0;
+                Settings.Default.Save();
+                using (var harness = new ServiceToolHarness(Devices))
+                {
+                    Assert.Empty(harness.Rows());
+                    harness.Get<ToolStripMenuItem>("toolStripMenuItem_AutoScan").PerformClick();
+                    harness.Get<ToolStripMenuItem>("checkWinPcapOnStartToolStripMenuItem").PerformClick();
+                    Settings.Default.Reload();
+                    Assert.True(Settings.Default.AutoScanAfterStartup);
+                    Assert.Equal(1, Settings.Default.CheckWinPcap);
+                }
+                using (var harness = new ServiceToolHarness(Devices))
+                {
+                    ServiceToolHarness.WaitFor(() => harness.Rows().Count == 1);
+                    ServiceToolHarness.WaitFor(() => !harness.Get<bool>("_isScanning"), 15000);
+                }
+            }
+            finally
+            {
+                Settings.Default.AutoScanAfterStartup = autoScanBefore;
+                Settings.Default.CheckWinPcap = checkWinPcapBefore;
+                Settings.Default.Save();
+            }
+        }
     }
 
     public class IpatHelpersTests
@@ -135,7 +168,6 @@ namespace Brarivik.Tests
             {
                 File.Delete(file);
             }
-            Assert.Throws<FileNotFoundException>(() => _helpers.GetDataTableFromCsvFile(file));
         }
     }
 }

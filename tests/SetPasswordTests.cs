@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using Brarivik.CommandLine.Common;
 using Brarivik.CommandLine.Common.CommandLineParserExtension;
 using Brarivik.DeviceStandIn;
@@ -89,6 +90,35 @@ namespace Brarivik.Tests
             Assert.Contains("<ErrorMessage>Operation failed (response from device)</ErrorMessage>", password.Error);
 
             Assert.Equal("", Run("login", "-i", "127.0.0.99", "-p", "admin", "--silent").Error);
+        }
+
+        [Fact]
+        public void MainRefusesOutsideAZenletoDomainAndHelpWithoutAVerbListsBothVerbs()
+        {
+            var (savedOut, savedError) = (Console.Out, Console.Error);
+            var error = new StringWriter();
+            Console.SetOut(new StringWriter());
+            Console.SetError(error);
+            try
+            {
+                int exitCode = Program.Main(new[] { "login", "-i", "127.0.0.11", "-p", "admin" });
+                if (!Environment.UserDomainName.ToLower().Contains("zenleto"))
+                {
+                    Assert.Equal(1, exitCode);
+                    Assert.Equal("No access out of Zenleto domains." + Environment.NewLine, error.ToString());
+                    Assert.Equal("admin", Password(1));
+                }
+
+                error.GetStringBuilder().Clear();
+                typeof(Program).GetMethod("ProcessArgs", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { "help" } });
+                Assert.Contains(Environment.NewLine + "  password    ", error.ToString());
+                Assert.Contains(Environment.NewLine + "  login       ", error.ToString());
+            }
+            finally
+            {
+                Console.SetOut(savedOut);
+                Console.SetError(savedError);
+            }
         }
 
         [Fact]
