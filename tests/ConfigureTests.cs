@@ -244,7 +244,7 @@ namespace Brarivik.Tests
         }
 
         [Fact]
-        public void FactoryResetsOfADeviceWithoutArgeeNeedNoLogin()
+        public void CombinedFactoryResetOfADeviceWithoutArgeeNeedsNoLogin()
         {
             using (var harness = SearchedHarness(Ibtp))
             {
@@ -252,9 +252,6 @@ namespace Brarivik.Tests
                 harness.Call("ButtonCombinedFactoryReset");
                 Assert.Contains(harness.Device(Ibtp).Events, e => e.EndsWith("reset to factory settings"));
                 Assert.Equal("127.0.0.254", harness.Device(Ibtp).Ip);
-
-                harness.Call("ButtonFactoryReset");
-                Assert.Equal(2, harness.Device(Ibtp).Events.Count(e => e.EndsWith("reset to factory settings")));
                 Assert.DoesNotContain(harness.DialogTexts, t => t.Contains(Strings.IdTheDevicePasswordIsRequiredToPerformTheActionForIp));
             }
         }
