@@ -171,6 +171,21 @@ namespace Brarivik.Tests
         }
 
         [Fact]
+        public void OverwriteDeletesTheProgramOfTheSelectedDeviceOnly()
+        {
+            using (var h = Start())
+            {
+                h.Call("OverwriteArgeeProgram");
+                Assert.Equal("conveyor", h.Device(A).Argee.Program);
+
+                h.Select(A);
+                h.Call("OverwriteArgeeProgram");
+                Assert.Contains(h.Device(A).Events, e => e.EndsWith("ARGEE program deleted"));
+                Assert.Equal("", h.Device(A).Argee.Program);
+            }
+        }
+
+        [Fact]
         public void TheDownloadToolLoadsAFileAndTheEmptyProgramAndFailsOnADeviceThatDoesNotAnswer()
         {
             string file = Path.GetTempFileName();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using Brarivik.DeviceStandIn;
@@ -84,6 +85,8 @@ namespace Brarivik.Tests
                     form.TextBox_NewName.Text = "pn-two";
                     form.TextBox_Ip.Text = "127.0.0.300";
                     checks.Add(form.Button_Write.Enabled + " " + StatusMessage(form));
+                    // Enter in the name box writes only what the Write button would.
+                    checks.Add((Record.Exception(() => form.TextBoxNewNameKeyPress(form.TextBox_NewName, new KeyPressEventArgs('\r'))) == null) + " " + form.Visible);
                     form.TextBox_Ip.Text = "127.0.0.42";
                     form.CheckBox_SetIpTemporary.Checked = true;
                     form.Button_Write.PerformClick();
@@ -94,12 +97,25 @@ namespace Brarivik.Tests
                 Assert.Contains(Strings.IdOnlyCharactersAZ09AndAreAllowed, checks[0]);
                 Assert.StartsWith("False", checks[1]);
                 Assert.Contains(Strings.IdWrongFormat, checks[1]);
+                Assert.Equal("True True", checks[2]);
                 var device = harness.Device(Dcp);
                 Assert.Equal("127.0.0.42", device.Ip);
                 Assert.Equal("pn-two", device.Name);
                 Assert.Contains(device.Events, e => e.EndsWith("(temporary)"));
                 harness.Search();
                 Assert.Equal(new[] { "pn-two", "127.0.0.42" }, Row(harness, Dcp).Skip(2).Take(2));
+            }
+        }
+
+        [Fact]
+        public void ARotaryDeviceWithoutAnAddressTakesATypedPrefix()
+        {
+            using (var form = new EditForm())
+            {
+                var device = new IpConfigurationDevice { MacAddress = ServiceToolHarness.Mac(Rotary), Modus = 16, SubNetMask = IPAddress.Parse("255.0.0.0"), Gateway = IPAddress.Any };
+                form.InitEditForm(new List<IpConfigurationDevice> { device }, new List<IPAddress>(), new List<IPAddress>(), new List<IPAddress>(), new List<string>(), true);
+                form.TextBox_Ip.Text = "127.0.0";
+                Assert.True(form.IsIpConfigurationChanged);
             }
         }
 

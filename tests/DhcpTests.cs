@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Brarivik.Protocols.Dhcp.Server;
 using Brarivik.ServiceTool;
 using Xunit;
@@ -38,6 +39,31 @@ namespace Brarivik.Tests
 
                 h.Form.Button_DHCP.PerformClick();
                 Assert.False(h.Get<DhcpServer>("_dhcpServer").IsDhcpServerRunning);
+                Assert.Equal(Strings.IdStartDhcpMenu, h.Form.Button_DHCP.Text);
+            }
+        }
+
+        [Fact]
+        public void WriteWithoutAnAdapterKeepsTheFormOpenWithItsMessage()
+        {
+            using (var h = new ServiceToolHarness(Devices))
+            {
+                var result = DialogResult.OK;
+                string status = null;
+                h.OnDialog = f =>
+                {
+                    var dhcp = (DhcpForm)f;
+                    dhcp.ComboBox_Adapter.SelectedIndex = -1;
+                    dhcp.ComboBox_Adapter.Text = "eth9";
+                    dhcp.Button_WriteToDevice.PerformClick();
+                    result = dhcp.DialogResult;
+                    status = dhcp.StatusBar.Items["ToolStripStatusLabel_Info"].Text;
+                    dhcp.DialogResult = DialogResult.Cancel;
+                };
+                h.Form.Button_DHCP.PerformClick();
+
+                Assert.Equal(DialogResult.None, result);
+                Assert.Equal(Strings.IdSelectNetworkAdapter, status);
                 Assert.Equal(Strings.IdStartDhcpMenu, h.Form.Button_DHCP.Text);
             }
         }

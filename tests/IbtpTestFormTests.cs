@@ -43,6 +43,9 @@ namespace Brarivik.Tests
                 IbtpTestForm form = Open(h);
                 try
                 {
+                    // A single byte is a whole instance or size.
+                    Field<TextBox>(form, "textBox_GomInstance").Text = "00";
+                    Field<TextBox>(form, "textBox_GomSize").Text = "04";
                     Assert.Equal("2 = success response", Send(form, "00 49 00 11"));
                     Assert.StartsWith("0A\u00A00B\u00A00C\u00A00D\u00A000", Field<TextBox>(form, "textBox_ResponseDataSpare").Text);
 

@@ -162,13 +162,15 @@ namespace Brarivik.ServiceTool
                          + ", index = " + ComboBox_Adapter.SelectedIndex.ToString());
                 _log.Debug("f1.poolLeaseTime = " + TextBox_LeaseTime.Text);
                 
-                // Cancel and Escape set this to false instead.
+                // Cancel and Escape set this to false instead. The OK result closes the dialog; the
+                // button itself carries none, so a failed write leaves it open.
                 StartDhcpServer = true;
-                Close();
+                DialogResult = DialogResult.OK;
             }
-            catch
+            catch (Exception ex)
             {
-                StatusBar.Items["ToolStripStatusLabel_Info"].Text = Strings.IdTheLeaseTimeValueIsNotValid;
+                _log.Error(ex.ToString());
+                StatusBar.Items["ToolStripStatusLabel_Info"].Text = ComboBox_Adapter.SelectedIndex < 0 ? Strings.IdSelectNetworkAdapter : ex.Message;
             }
         }
 
@@ -472,7 +474,6 @@ namespace Brarivik.ServiceTool
             // Button_WriteToDevice
             // 
             this.Button_WriteToDevice.BackColor = System.Drawing.SystemColors.Control;
-            this.Button_WriteToDevice.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.Button_WriteToDevice.Location = new System.Drawing.Point(88, 247);
             this.Button_WriteToDevice.Name = "Button_WriteToDevice";
             this.Button_WriteToDevice.Size = new System.Drawing.Size(100, 24);

@@ -380,7 +380,7 @@ namespace Brarivik.ServiceTool
         }
         public void TextBoxNewNameKeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == Convert.ToChar(13) && Button_Write.Enabled)
             {
                 ButtonWriteClick();
             }
@@ -513,7 +513,7 @@ namespace Brarivik.ServiceTool
         private IPAddress UpdateFirstThreeSegments(IPAddress currentIpAddress)
         {
             IPAddress returnIp = null;
-            if(TryToGetNewIpFromTextBoxes(out IPAddress newIpAddressValue))
+            if(currentIpAddress != null && TryToGetNewIpFromTextBoxes(out IPAddress newIpAddressValue))
             {
                 byte[] newIpAddress = newIpAddressValue.GetAddressBytes();
 
@@ -677,6 +677,7 @@ namespace Brarivik.ServiceTool
             if (!CheckIfSetOfIPsFitsInRange(out List<string> fittingCheckErrorMessages))
             {
                 checkIpRangeErrorMessages.AddRange(fittingCheckErrorMessages);
+                isIpRangeOk = false;
             }
 
             return isIpRangeOk;
@@ -714,7 +715,10 @@ namespace Brarivik.ServiceTool
 
         private double GetDpiScalingFactor()
         {
-            return (CreateGraphics().DpiX / 96);
+            using (Graphics graphics = CreateGraphics())
+            {
+                return (graphics.DpiX / 96);
+            }
         }
     }
 }

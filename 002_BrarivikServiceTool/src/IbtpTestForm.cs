@@ -147,13 +147,13 @@ namespace Brarivik.ServiceTool
 			if (gom_instance.Length != 0)
 			{
 				// The text is most significant byte first; reversing lets BitConverter read it on
-				// a little-endian host, so "01 02" gives 0x0102 = 258. At least two bytes are
-				// needed.
-				sendingFrame.GomInstance = BitConverter.ToInt16(gom_instance.Reverse().ToArray(), 0);
+				// a little-endian host, so "01 02" gives 0x0102 = 258. Zeros fill a single byte
+				// up, so "05" gives 5.
+				sendingFrame.GomInstance = BitConverter.ToInt16(gom_instance.Reverse().Concat(new byte[2]).ToArray(), 0);
 			}
 			if (gom_size.Length != 0)
 			{
-				sendingFrame.GomSize = BitConverter.ToInt16(gom_size.Reverse().ToArray(), 0);
+				sendingFrame.GomSize = BitConverter.ToInt16(gom_size.Reverse().Concat(new byte[2]).ToArray(), 0);
 			}
 			if (gom_data.Length != 0)
 			{

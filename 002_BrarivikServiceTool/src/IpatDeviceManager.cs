@@ -53,7 +53,10 @@ namespace Brarivik.ServiceTool
         /// </summary>
         internal void Reset()
         {
-            _devices.Clear();
+            lock (_lockForFindAll)
+            {
+                _devices.Clear();
+            }
         }
 
         /// <summary>
@@ -144,7 +147,10 @@ namespace Brarivik.ServiceTool
                         }
                         log.Info(s);
                     }
-                    _devices.Add(ipatDevice);
+                    lock (_lockForFindAll)
+                    {
+                        _devices.Add(ipatDevice);
+                    }
                 }
                 catch (Exception ex)
                 {

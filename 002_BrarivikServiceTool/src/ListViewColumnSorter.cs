@@ -116,16 +116,16 @@ namespace Brarivik.ServiceTool
                         Match regexMatchY = nummberRegex.Match(yString);
 
                         // Only when both cells are all digits are they padded, e.g. "7" becomes
-                        // "0007" and sorts before "0012". Values of 4 or more digits are left as
-                        // they are.
+                        // "07" beside "12" and sorts before it. The shorter is padded to the
+                        // length of the longer.
                         if (regexMatchX.Success & regexMatchY.Success)
                         {
-                            // Fill leading zero to 4 char length
-                            while (xString.Length < 4) // 4 is arbitrary value
+                            // Fill leading zero to the other's length
+                            while (xString.Length < yString.Length)
                                 xString = "0" + xString;
 
-                            // Fill leading zero to 4 char length
-                            while (yString.Length < 4) // 4 is arbitrary value
+                            // Fill leading zero to the other's length
+                            while (yString.Length < xString.Length)
                                 yString = "0" + yString;
                         }
                     }

@@ -242,11 +242,11 @@ namespace Brarivik.ServiceTool
 
 		private void OverwriteArgeeProgram()
 		{
-			if (!_macListOfSelectedDevices.Any())
+			if (_macListOfSelectedDevices.Any())
 			{
 				PhysicalAddress physicalAddress = _macListOfSelectedDevices.First();
 				_ipatDeviceManager.GetIsArgeeDevice(physicalAddress);
-				ArgeeDevice argeeDevice = new ArgeeDevice();
+				ArgeeDevice argeeDevice = new ArgeeDevice { IpAddress = new ComparableIpAddress(_ipatDeviceManager.GetIpAddress(physicalAddress, true, false).GetAddressBytes()) };
 				ComparableIpAddress ipAddress = argeeDevice.IpAddress;
 				using (TcpCommunication tcpCommunication = new TcpCommunication())
 				{
@@ -724,11 +724,14 @@ namespace Brarivik.ServiceTool
 			else if (!PingHost(deviceIpAddressString))
 			{
 				log.Info("Ping to " + deviceIpAddressString + " failed.");
-				new DeviceNotReachableForm(this)
+				using (DeviceNotReachableForm deviceNotReachableForm = new DeviceNotReachableForm(this)
 				{
 					StartPosition = FormStartPosition.CenterParent,
 					ShowInTaskbar = false
-				}.ShowDialog(this);
+				})
+				{
+					deviceNotReachableForm.ShowDialog(this);
+				}
 			}
 			else
 			{
@@ -754,6 +757,10 @@ namespace Brarivik.ServiceTool
 			{
 				log.Warn("Ping failed");
 				log.Warn(ex.ToString());
+			}
+			finally
+			{
+				ping.Dispose();
 			}
 			return result;
 		}

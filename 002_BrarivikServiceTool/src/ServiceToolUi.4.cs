@@ -482,6 +482,8 @@ namespace Brarivik.ServiceTool
 
         private void CheckButtons()
         {
+            if (_ipatIsShuttingDown && InvokeRequired)
+                return;
             if (!_ipatIsShuttingDown && InvokeRequired)
             {
                 Invoke(new MethodInvoker(CheckButtons));

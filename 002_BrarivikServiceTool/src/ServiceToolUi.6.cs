@@ -159,7 +159,9 @@ namespace Brarivik.ServiceTool
 
         private void UpdateAllListViewItems()
         {
-            // Marshals onto the UI thread, unless _ipatIsShuttingDown is set.
+            // Marshals onto the UI thread; during shutdown a call from another thread is dropped.
+            if (_ipatIsShuttingDown && InvokeRequired)
+                return;
             if (!_ipatIsShuttingDown && InvokeRequired)
             {
                 Invoke((MethodInvoker)(() =>
