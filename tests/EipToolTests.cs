@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Brarivik.DeviceStandIn;
 using Brarivik.EthernetIpTool.EipPropertyGrid;
+using Brarivik.Protocols.EthernetIp;
 using Brarivik.ServiceTool;
 using PropertyGridEx;
 using Xunit;
@@ -74,6 +77,44 @@ namespace Brarivik.Tests
                     Assert.Equal("Parameters read from 127.0.0.42; No answer from 127.0.0.43", Field<ToolStripStatusLabel>(grid, "toolStripStatusLabel").Text);
                 }
             });
+        }
+
+        [Fact]
+        public void ValuesThatArriveWhileTheAddressesAreShownWaitForTheClass()
+        {
+            WithDevicesFile(() =>
+            {
+                using (var tool = OpenTool("127.0.0.41"))
+                {
+                    EipPropertyGrid grid = Field<EipPropertyGrid>(tool, "_eipPropertyGrid");
+                    grid.UpdateParameters(new List<EipParameter> { new EipParameter { ParameterId = "ConfigurationControl", Instance = 1, Value = "1" } });
+                    Assert.Equal(new object[] { "127.0.0.41", "" }, Rows(grid).Select(x => x.Value));
+
+                    Press(grid, ClassButton(grid, 0xF5));
+                    Assert.Equal("BOOTP", Rows(grid)[0].Value);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheLanguageMenuSwitchesTheTexts()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                using (var tool = OpenTool("127.0.0.41"))
+                {
+                    EipPropertyGrid grid = Field<EipPropertyGrid>(tool, "_eipPropertyGrid");
+                    Field<ToolStripMenuItem>(grid, "toolStripMenuItem_German").PerformClick();
+                    Assert.Equal("Lesen", Field<ToolStripButton>(grid, "toolStripButton_ReadAll").Text);
+                    Field<ToolStripMenuItem>(grid, "toolStripMenuItem_English").PerformClick();
+                    Assert.Equal("Read", Field<ToolStripButton>(grid, "toolStripButton_ReadAll").Text);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = culture;
+            }
         }
 
         [Fact]

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Net;
+using System.Threading;
 using System.Windows.Forms;
 using Brarivik.Common.Logging;
 using Brarivik.EthernetIpTool.EipPropertyGrid.Properties;
@@ -98,7 +100,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
             toolStripMenuItem_German.Click += toolStripMenuItem_German_Click;
             toolStripMenuItem_English.Click += toolStripMenuItem_English_Click;
 
-            SetLanguage("_language");
+            SetLanguage(Thread.CurrentThread.CurrentUICulture.Name);
         }
 
         private void toolStripMenuItem_English_Click(Object sender, EventArgs e)
@@ -112,11 +114,13 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
         }
 
         /// <summary>
-        /// Sets captions and tooltips of the fixed toolbar items from Strings. Class buttons keep
-        /// the texts they were created with.
+        /// Sets the thread's UI culture to the language (a culture name such as "de"), then
+        /// captions and tooltips of the fixed toolbar items from Strings. Class buttons keep the
+        /// texts they were created with.
         /// </summary>
         public void SetLanguage(String language)
         {
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(language);
             toolStripButton_ReadAll.Text = Strings.IdRead;
             toolStripButton_ReadSelected.Text = Strings.IdReadSelected;
             toolStripButton_WriteAll.Text = Strings.IdWrite;
@@ -132,7 +136,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
             toolStripDropDownButton_Language.Text = Strings.IdLanguage;
             toolStripMenuItem_German.Text = Strings.IdGerman;
             toolStripMenuItem_English.Text = Strings.IdEnglish;
-            toolStripDropDownButton_Language.Image = Resources.English2;
+            toolStripDropDownButton_Language.Image = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "de" ? Resources.German2 : Resources.English2;
         }
 
         public void SaveSettings()
@@ -750,7 +754,9 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
                 SetDefaultValueOfCustomProperty(currentParameterValues.ParameterId, currentParameterValues.Value);
             }
 
-            BuildClassSection(_displayedClass);
+            // With no class shown (or the addresses shown) the values wait for the class button.
+            if (_displayedClass > 0)
+                BuildClassSection(_displayedClass);
         }
 
         /// <summary>
@@ -762,7 +768,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
             foreach (CustomProperty cp in propertyGridEx.Item)
             {
                 var currentEipAttributeItem = (EipAttributeItem) cp.Tag;
-                if (currentEipAttributeItem.Id == parameterId)
+                if (currentEipAttributeItem?.Id == parameterId)
                 {
                     var convertedParameterValue = currentEipAttributeItem.Type == TypeEnum.enumType
                         ? GetDisplayedParameterValue(currentEipAttributeItem, parameterValue)
