@@ -186,6 +186,13 @@ namespace Brarivik.Tests
         }
 
         [Fact]
+        public void LocalAddressesOfTheOtherFamilyAreNotInARange()
+        {
+            var loopback = new ComparableIpAddress(System.Net.IPAddress.IPv6Loopback.GetAddressBytes());
+            Assert.Null(Record.Exception(() => ComparableIpAddress.IsLocalAddressInRange(loopback, loopback)));
+        }
+
+        [Fact]
         public void TheDownloadToolLoadsAFileAndTheEmptyProgramAndFailsOnADeviceThatDoesNotAnswer()
         {
             string file = Path.GetTempFileName();

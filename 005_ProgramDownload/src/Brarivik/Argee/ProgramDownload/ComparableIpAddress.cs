@@ -147,9 +147,9 @@ namespace Brarivik.Argee.ProgramDownload
 
       foreach (ComparableIpAddress address in addresses)
       {
-        // IsInRange throws for any local address whose family differs from the range, so a host
-        // with both IPv4 and IPv6 addresses can raise here before a match is found.
-        if (address.IsInRange(rangeStartAddress, rangeEndAddress))
+        // IsInRange throws for an address whose family differs from the range, so local
+        // addresses of the other family are skipped.
+        if (address.AddressFamily == rangeStartAddress.AddressFamily && address.IsInRange(rangeStartAddress, rangeEndAddress))
         {
           result = true;
           break;
