@@ -71,11 +71,14 @@ namespace Brarivik.Tests
         [Fact]
         public void WrongOldPasswordOrLowerLevelChangesNothing()
         {
-            Assert.Contains("Login failed!", Run("password", "-i", "127.0.0.11", "-p", "wrong", "-n", "x", "-l", "3").Out);
-            Assert.Contains("Unable to change Maintenance(2) password!", Run("password", "-i", "127.0.0.11", "-p", "oper", "-n", "x", "-l", "2").Out);
+            var wrong = Run("password", "-i", "127.0.0.11", "-p", "wrong", "-n", "x", "-l", "3");
+            Assert.Equal((ErrorCodes.ErrorCodeKey.LoginFailed, true), (wrong.Code, wrong.Out.Contains("Login failed!")));
+            var lower = Run("password", "-i", "127.0.0.11", "-p", "oper", "-n", "x", "-l", "2");
+            Assert.Equal((ErrorCodes.ErrorCodeKey.OperationFailedFromDevice, true), (lower.Code, lower.Out.Contains("Unable to change Maintenance(2) password!")));
             Assert.Equal("maint", Password(2));
             Assert.Equal("oper", Password(3));
-            Assert.Contains("Logged in as NotLoggedIn", Run("login", "-i", "127.0.0.11", "-p", "x").Out);
+            var login = Run("login", "-i", "127.0.0.11", "-p", "x");
+            Assert.Equal((ErrorCodes.ErrorCodeKey.LoginFailed, true), (login.Code, login.Out.Contains("Logged in as NotLoggedIn")));
         }
 
         [Fact]

@@ -25,8 +25,7 @@ namespace Zenleto.CommandLine.SetPassword
         /// <summary>
         /// Runs one login and prints the resulting level and the profile checksums.
         /// ArgumentException maps to ParsingFailed and any other exception to
-        /// OperationFailedFromDevice. A failed login still returns Success because TryToLogin
-        /// reports it as NotLoggedIn instead of throwing.
+        /// OperationFailedFromDevice. A failed login (NotLoggedIn) returns LoginFailed.
         /// </summary>
         public override ExecuteResponse Execute()
         {
@@ -47,7 +46,7 @@ namespace Zenleto.CommandLine.SetPassword
 
                     GetUserProfiles(mtxp);
 
-                    return ReturnErrorCode(ErrorCodes.ErrorCodeKey.Success);
+                    return ReturnErrorCode(loggedIn == UserLevel.NotLoggedIn ? ErrorCodes.ErrorCodeKey.LoginFailed : ErrorCodes.ErrorCodeKey.Success);
                 }
             }
             catch (ArgumentException aex)

@@ -127,9 +127,10 @@ namespace Zenleto.CommandLine.SetPassword
             }
             catch (Exception exception)
             {
-                // Parser exceptions end here, so Main's own catch never sees them and _exitCode
-                // keeps its previous value.
+                // Parser exceptions end here, so Main's own catch never sees them; the exit code is
+                // set as that catch would.
                 Console.Error.WriteLine("Parser exception: " + exception.Message);
+                _exitCode = _errorCodes.GetCode(ErrorCodes.ErrorCodeKey.ParsingFailed);
             }
         }
         /// Also handles errors without any parameters since we don't have CommandBase.Execute...

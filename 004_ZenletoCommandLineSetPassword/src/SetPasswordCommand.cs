@@ -80,15 +80,16 @@ namespace Zenleto.CommandLine.SetPassword
                             Console.ForegroundColor = ConsoleColor.Red;
                             Console.WriteLine($"Unable to change {(UserLevel) UserLevel}({UserLevel}) password!");
                             Console.ForegroundColor = currentColor;
+                            return ReturnErrorCode(ErrorCodes.ErrorCodeKey.OperationFailedFromDevice);
                         }
                     }
                     else
                     {
                         Console.WriteLine("Login failed!");
+                        return ReturnErrorCode(ErrorCodes.ErrorCodeKey.LoginFailed);
                     }
 
-                    // Success is returned even after a failed login or an unconfirmed change. Only
-                    // exceptions produce another exit code.
+                    // Success is returned only for a change that the new password confirmed.
                     return ReturnErrorCode(ErrorCodes.ErrorCodeKey.Success);
                 }
             }
