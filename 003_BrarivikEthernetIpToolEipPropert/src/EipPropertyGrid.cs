@@ -84,8 +84,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
             //entfernt die Default-Buttons runtre
             propertyGridEx.ToolStrip.Items.RemoveAt(0);
             // Removes the first five toolbar items. This relies on exactly five built-in grid
-            // buttons sitting before the designer items; any other count would remove our own
-            // buttons.
+            // buttons sitting before the designer items; fewer would remove our own buttons.
             propertyGridEx.ToolStrip.Items.RemoveAt(0);
             propertyGridEx.ToolStrip.Items.RemoveAt(0);
             propertyGridEx.ToolStrip.Items.RemoveAt(0);
@@ -105,12 +104,12 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
 
         private void toolStripMenuItem_English_Click(Object sender, EventArgs e)
         {
-            SetLanguage($"{"en"}");
+            SetLanguage("en");
         }
 
         private void toolStripMenuItem_German_Click(Object sender, EventArgs e)
         {
-            SetLanguage($"{"de"}");
+            SetLanguage("de");
         }
 
         /// <summary>
@@ -317,26 +316,26 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
         {
             foreach (var eipClass in _eipParameterContainer.Classes)
             {
-                var add = true;
+                var allInstancesFixed = true;
                 foreach (var ea in eipClass.EipAttributes)
                 {
                     foreach (var ai in ea.EipAttributeItems)
                     {
                         if (ai.Instance < 0)
                         {
-                            add = false;
+                            allInstancesFixed = false;
                             // One negative Instance is enough; both loops stop here.
                             break;
                         }
                     }
 
-                    if (!add)
+                    if (!allInstancesFixed)
                     {
                         break;
                     }
                 }
 
-                if (!add)
+                if (!allInstancesFixed)
                 {
                     var ai = new EipAttributeItem
                     {
@@ -356,11 +355,11 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
         /// <summary>
         /// Creates a class button with the same click handler as the fixed buttons.
         /// </summary>
-        private void AddToolStripButton(String toolStripButtonId, String toolStripButtonName, String toolTippText,
+        private void AddToolStripButton(String toolStripButtonId, String toolStripButtonText, String toolTippText,
             Boolean isChecked, Object tag)
         {
             // prepare toolstrip button
-            var tsb = new ToolStripButton(toolStripButtonName)
+            var tsb = new ToolStripButton(toolStripButtonText)
             {
                 Name = toolStripButtonId,
                 DisplayStyle = ToolStripItemDisplayStyle.Text,
@@ -560,8 +559,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
 
             // Raised even with an empty list. The handler receives the control's own address list,
             // which may be null if no addresses were ever set.
-            var writeEventArgs = new WriteEventArgs(_ipAddresses, eipParameters);
-            WriteEvent?.Invoke(this, writeEventArgs);
+            WriteEvent?.Invoke(this, new WriteEventArgs(_ipAddresses, eipParameters));
         }
 
         /// <summary>
@@ -619,7 +617,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
         private KeyValuePair<String, String> GetKeyAndInternalValue(EipAttributeItem currentEipAttributeItem,
             String currentValue)
         {
-            var key = Convert.ToString(currentEipAttributeItem.Id);
+            var key = currentEipAttributeItem.Id;
             var currentTextId = _eipParametersHelpers.FindTextIdForText(currentValue, _eipParameterContainer);
 
             if (!String.IsNullOrEmpty(currentEipAttributeItem.EnumId))
@@ -633,8 +631,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
                 }
             }
 
-            var keyAndInternelValue = new KeyValuePair<String, String>(key, currentValue);
-            return keyAndInternelValue;
+            return new KeyValuePair<String, String>(key, currentValue);
         }
 
         /// <summary>
@@ -666,9 +663,8 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
             else
             {
                 // IDs aller Parameter in EipParameter speichern
-                foreach (var o in propertyGridEx.Item)
+                foreach (CustomProperty customProperty in propertyGridEx.Item)
                 {
-                    var customProperty = (CustomProperty) o;
                     var currentEipAttributeItem = (EipAttributeItem) customProperty.Tag;
                     if (currentEipAttributeItem != null)
                     {
@@ -678,8 +674,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
                 }
             }
 
-            var readEventArgs = new ReadEventArgs(_ipAddresses, eipParameters);
-            ReadEvent?.Invoke(this, readEventArgs);
+            ReadEvent?.Invoke(this, new ReadEventArgs(_ipAddresses, eipParameters));
         }
 
         /// <summary>
@@ -743,15 +738,15 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
         /// </summary>
         public void UpdateParameters(List<EipParameter> parameterValues)
         {
-            foreach (EipParameter currentParameterValues in parameterValues)
+            foreach (EipParameter parameterValue in parameterValues)
             {
-                AddOrUpdateParameterValues(currentParameterValues.ParameterId, currentParameterValues.Instance,
-                    currentParameterValues.Value, ref _currentParameterValues);
+                AddOrUpdateParameterValues(parameterValue.ParameterId, parameterValue.Instance,
+                    parameterValue.Value, ref _currentParameterValues);
                 _changedParameterValues.RemoveAll(
-                    x => x.ParameterId == currentParameterValues.ParameterId
-                         & x.Instance == currentParameterValues.Instance
+                    x => x.ParameterId == parameterValue.ParameterId
+                         & x.Instance == parameterValue.Instance
                 );
-                SetDefaultValueOfCustomProperty(currentParameterValues.ParameterId, currentParameterValues.Value);
+                SetDefaultValueOfCustomProperty(parameterValue.ParameterId, parameterValue.Value);
             }
 
             // With no class shown (or the addresses shown) the values wait for the class button.
@@ -823,8 +818,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
             var cp = new CustomProperty(Strings.IdIpAddress, v, false, Strings.IdIpAddresses,
                 Strings.IdCommunicationAddresses, true);
             propertyGridEx.Item.Add(cp);
-            cp.OnClick = (UICustomEventEditor.OnClick) Delegate.Combine(cp.OnClick,
-                new UICustomEventEditor.OnClick(IpAddressProperty_Click));
+            cp.OnClick += IpAddressProperty_Click;
             propertyGridEx.Refresh();
         }
 
@@ -861,9 +855,8 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
 
             _ipAddresses.Clear();
             // IP-Adressen aus properties neu ermitteln
-            foreach (var o in propertyGridEx.Item)
+            foreach (CustomProperty customProperty in propertyGridEx.Item)
             {
-                var customProperty = (CustomProperty) o;
                 if (IPAddress.TryParse(Convert.ToString(customProperty.Value), out var ip))
                 {
                     _ipAddresses.Add(ip);
