@@ -44,7 +44,7 @@ namespace Zenleto.CommandLine.SetPassword
                     Console.WriteLine($"Logged in as {loggedIn}");
                     Console.ForegroundColor = currentColor;
 
-                    GetUserProfiles(mtxp);
+                    PrintUserProfiles(mtxp);
 
                     return ReturnErrorCode(loggedIn == UserLevel.NotLoggedIn ? ErrorCodes.ErrorCodeKey.LoginFailed : ErrorCodes.ErrorCodeKey.Success);
                 }
@@ -83,7 +83,7 @@ namespace Zenleto.CommandLine.SetPassword
             return (UserLevel) level;
         }
 
-        private void GetUserProfiles(IMtxpConnector mtxp)
+        private void PrintUserProfiles(IMtxpConnector mtxp)
         {
             // This read is outside the try, so its failure reaches the OperationFailedFromDevice
             // branch of Execute.

@@ -168,15 +168,13 @@ namespace Zenleto.CommandLine.SetPassword
 
             try
             {
-                var result = parsedOptions.Execute();
-                _exitCode = (int) result.ErrorCode;
+                _exitCode = (int) parsedOptions.Execute().ErrorCode;
             }
             catch (Exception exception)
             {
                 Console.Error.WriteLine(exception.Message);
-                // An exception escaping Execute gives a fixed exit code of 1 instead of a value
-                // from the ErrorCodes table.
-                _exitCode = 1;
+                // An exception escaping Execute gives UnspecifiedError (1).
+                _exitCode = _errorCodes.GetCode(ErrorCodes.ErrorCodeKey.UnspecifiedError);
             }
         }
     }

@@ -12,7 +12,7 @@ namespace Zenleto.CommandLine.SetPassword
     public class SetPasswordCommand : CommandBase
     {
         /// <summary>
-        /// Written to object 0x4900A0, the same object GetUserProfiles reads back as ProfileCount.
+        /// Written to object 0x4900A0, the same object PrintUserProfiles reads back as ProfileCount.
         /// </summary>
         private const byte AdditionalLevelNumber = 2;
         private readonly ILog _log = LogManager.GetLogger(typeof(SetPasswordCommand));
@@ -24,7 +24,7 @@ namespace Zenleto.CommandLine.SetPassword
         public string OldPassword { get; set; }
 
         /// <summary>
-        /// Parsed as a byte, so values above 255 fail parsing. Values outside 1 to 3 have no
+        /// Parsed as a byte, so values above 255 fail parsing. Values above 3 have no
         /// UserLevel name and print as the bare number.
         /// </summary>
         [Option('l', "level", Required = true, HelpText = "User level which password should be changed. 1 - Super user, 2 - Maintenance, 3 - Operator")]
@@ -59,14 +59,14 @@ namespace Zenleto.CommandLine.SetPassword
                         // by logging in again with the new password.
                         TrySetNewPassword(mtxp);
 
-                        var setPasswordProperly = TryToLogin(mtxp, NewPassword);
+                        var newPasswordLevel = TryToLogin(mtxp, NewPassword);
 
                         // The result is green only when the new password logs in at exactly the
                         // requested level. For example, requesting 2 and reading back 2 succeeds,
                         // while reading back 1 or 0 reports failure.
-                        var operationsAsExpected = (UserLevel == (int)setPasswordProperly);
+                        var operationsAsExpected = (UserLevel == (int)newPasswordLevel);
                         var isAdmin = UserLevel == (byte)Zenleto.CommandLine.SetPassword.UserLevel.Administrator;
-                        var isLoginAndPasswordLevelsCorrect = (byte)setPasswordProperly == UserLevel &&
+                        var isLoginAndPasswordLevelsCorrect = (byte)newPasswordLevel == UserLevel &&
                                                               (operationsAsExpected || isAdmin);
 
                         if (isLoginAndPasswordLevelsCorrect)
@@ -165,7 +165,7 @@ namespace Zenleto.CommandLine.SetPassword
             return (UserLevel) level;
         }
 
-        private void GetUserProfiles(IMtxpConnector mtxp)
+        private void PrintUserProfiles(IMtxpConnector mtxp)
         {
             byte numberOfProfiles = mtxp.GetObj(0x4900A0, 0x0, 0x01).FirstOrDefault();
             Console.WriteLine($"ProfileCount: {numberOfProfiles}");
