@@ -32,7 +32,7 @@ namespace Brarivik.CommandLine.Common.OutputFormatter
             {
                 var output = new StringBuilder();
 
-                var num = 0;
+                var index = 0;
                 foreach (var item in (IEnumerable<IOutputData>)objectToOutput)
                 {
                     var itemString = FormatIOutputData(item);
@@ -41,10 +41,10 @@ namespace Brarivik.CommandLine.Common.OutputFormatter
                     {
                         // Each line is prefixed with the item's zero-based index, e.g. item 1
                         // gives "1\tName\tvalue"; empty lines are dropped.
-                        output.AppendLine(num.ToString() + "\t" + line);
+                        output.AppendLine(index.ToString() + "\t" + line);
                     }
 
-                    num++;
+                    index++;
                 }
 
                 return output.ToString();
@@ -70,7 +70,7 @@ namespace Brarivik.CommandLine.Common.OutputFormatter
             return stringBuilder.ToString();
         }
 
-        private static StringBuilder FormatOrderedDictiorary(OrderedDictionary orderedDictionary)
+        private static StringBuilder FormatOrderedDictionary(OrderedDictionary orderedDictionary)
         {
             var stringBuilder = new StringBuilder();
 
