@@ -6,17 +6,17 @@ namespace Brarivik.ServiceTool
     internal class ColumnDefinition
     {
         /// <summary>
-        /// referenced ListId Entry for Text Resource
+        /// Index of the column in the ListView, also the index of its sub-item
         /// </summary>
         public int Id { get; set; }
 
         /// <summary>
-        /// Name of the Column
+        /// Strings resource key of the column header text
         /// </summary>
         public string TextId { get; set; }
 
         /// <summary>
-        /// Statically Set Width of the columns in this list
+        /// Width of this column, set when the column is created
         /// </summary>
         public int TextWidth { get; set; }
 

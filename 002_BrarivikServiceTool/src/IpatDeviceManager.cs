@@ -219,8 +219,9 @@ namespace Brarivik.ServiceTool
 
             bool hasIbtp = false;
             bool hasDcp = false;
-            // IPAddress.Any marks that no record of this protocol was seen. The check after the
-            // loop compares against it, so it must stay distinct from null.
+            // Start value IPAddress.Any (0.0.0.0). Each IBTP or DCP record overwrites it with its own
+            // address, so after the loop it holds the last such record's address. It must stay
+            // distinct from null (see the check after the loop).
             IPAddress ipAddressReceivedViaIbtp = IPAddress.Any;
             IPAddress ipAddressReceivedViaDcp = IPAddress.Any;
 
@@ -450,10 +451,10 @@ namespace Brarivik.ServiceTool
                 }
             }
                                     
-            // Set only when the device answered over both IBTP and DCP and no IBTP or DCP record
-            // moved its address away from the IPAddress.Any start value. A record with a null
-            // address replaces the start value with null. Object.Equals(null, IPAddress.Any) is
-            // false, so such a device is not flagged.
+            // Set only when the device answered over both IBTP and DCP and the last IBTP record and
+            // the last DCP record both carry 0.0.0.0 (equal by value to IPAddress.Any). A record with
+            // a null address leaves null behind; Object.Equals(null, IPAddress.Any) is false, so
+            // such a device is not flagged.
             viewDevice.HasInvalidIpAddress = Equals(ipAddressReceivedViaDcp, IPAddress.Any)
                                              && Equals(ipAddressReceivedViaIbtp, IPAddress.Any)
                                              && viewDevice.IsIbtpDevice 
@@ -589,7 +590,7 @@ namespace Brarivik.ServiceTool
                     {
                         viewDevice.Beep = new BeepStatus()
                                                     {
-                                                        StatisId1 = Strings.IdBeepMasterAbbreviation + ":",
+                                                        StatusId1 = Strings.IdBeepMasterAbbreviation + ":",
                                                         Splitter1 = " ",
                                                         MasterAddress = viewDevice.IpAddress
                                                     };
@@ -601,7 +602,7 @@ namespace Brarivik.ServiceTool
                         // master's MAC resolved to no address.
                         viewDevice.Beep = new BeepStatus()
                                                     {
-                                                        StatisId1 = Strings.IdBeepMasterAbbreviation + ":",
+                                                        StatusId1 = Strings.IdBeepMasterAbbreviation + ":",
                                                         Splitter1 = " ",
                                                         MasterAddress = beepMasterIp,
                                                         Splitter2 = ", " + Strings.IdBeepSlaveAbbreviation + ": ",
@@ -612,7 +613,7 @@ namespace Brarivik.ServiceTool
                 else
                 {
                     // A BEEP device reporting neither role is shown only as supporting BEEP.
-                    viewDevice.Beep = new BeepStatus() { StatisId1 = "IdSupported" }; //Support of BEEP
+                    viewDevice.Beep = new BeepStatus() { StatusId1 = "IdSupported" }; //Support of BEEP
                 }
             }
             else
@@ -795,7 +796,7 @@ namespace Brarivik.ServiceTool
         /// Returns the master MAC of the last slave record. A later record with IsBeepSlave false
         /// does not clear it.
         /// </summary>
-        internal PhysicalAddress GetBeepMasterMacAdressFromSlave(object identifier)
+        internal PhysicalAddress GetBeepMasterMacAddressFromSlave(object identifier)
         {
             List<IpatDevice> rgIpatDevices = GetAllIpatDevicesWithIdentifier(identifier);
             PhysicalAddress beepMaster = null;
@@ -805,8 +806,7 @@ namespace Brarivik.ServiceTool
                 {
                     if (ipatDevice.IsBeepSlave != null)
                     {
-                        bool isBeepSlaveDevice = ipatDevice.IsBeepSlave.Value;
-                        if (isBeepSlaveDevice)
+                        if (ipatDevice.IsBeepSlave.Value)
                         {
                             beepMaster = ipatDevice.BeepMasterMacAddress;
                         }
@@ -820,7 +820,7 @@ namespace Brarivik.ServiceTool
         /// Matches by master MAC only, whatever identifier the slave record has. A slave with
         /// several records appears once per record.
         /// </summary>
-        internal List<PhysicalAddress> GetAllSlavesFromMaster(PhysicalAddress identifier)
+        internal List<PhysicalAddress> GetAllSlavesFromMaster(PhysicalAddress masterMacAddress)
         {
             List<IpatDevice> rgIpatDevices;
             List<PhysicalAddress> macAddressesOfSlaves = new List<PhysicalAddress>();
@@ -831,7 +831,7 @@ namespace Brarivik.ServiceTool
                     return (x != null
                             && x.Identifier != null
                             && x.BeepMasterMacAddress != null
-                            && x.BeepMasterMacAddress.Equals(identifier));
+                            && x.BeepMasterMacAddress.Equals(masterMacAddress));
                 });
             }
             foreach (IpatDevice device in rgIpatDevices)
@@ -1383,7 +1383,7 @@ namespace Brarivik.ServiceTool
         }
 
         /// <summary>
-        /// A value that is zero as ushort means nothing was reported. The last non-zero value wins;
+        /// A value of None means nothing was reported. The last non-zero value wins;
         /// otherwise None is returned.
         /// </summary>
         internal CommonEnums.ActiveProtocolsType GetActiveProtocols(object identifier)
@@ -1392,7 +1392,7 @@ namespace Brarivik.ServiceTool
             CommonEnums.ActiveProtocolsType activeProtocols = CommonEnums.ActiveProtocolsType.None;
             foreach (IpatDevice ipatDevice in rgIpatDevices)
             {
-                if ((ushort)ipatDevice.ActiveProtocols != 0)
+                if (ipatDevice.ActiveProtocols != CommonEnums.ActiveProtocolsType.None)
                 {
                     activeProtocols = ipatDevice.ActiveProtocols;
                 }

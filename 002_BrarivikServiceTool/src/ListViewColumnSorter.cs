@@ -92,9 +92,9 @@ namespace Brarivik.ServiceTool
 
                     // Unanchored, so text merely containing a dotted quad matches; TryParse below
                     // must also accept the whole string.
-                    Regex ipRegexX = new Regex("[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}");
-                    Match ipMatchX = ipRegexX.Match(xString);
-                    Match ipMatchY = ipRegexX.Match(yString);
+                    Regex ipRegex = new Regex("[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}");
+                    Match ipMatchX = ipRegex.Match(xString);
+                    Match ipMatchY = ipRegex.Match(yString);
 
                     // Non-short-circuit '&' runs both TryParse calls every time. Only when both
                     // cells parse as addresses are they compared by value.
@@ -102,18 +102,18 @@ namespace Brarivik.ServiceTool
                         IPAddress.TryParse(xString, out ipAddressX) &
                         IPAddress.TryParse(yString, out ipAddressY))
                     {
-                        xString = IPAddressToLong(ipAddressX).ToString("D10");
-                        yString = IPAddressToLong(ipAddressY).ToString("D10");
+                        xString = IPAddressToUInt32(ipAddressX).ToString("D10");
+                        yString = IPAddressToUInt32(ipAddressY).ToString("D10");
                     }
                     else
                     {
-                        // If old index is a string and the new a number in string format 
-                        // fill leading zeros so the index will sorted as numbers and not as strings
+                        // If both cells are numbers in string format, fill leading zeros
+                        // so they sort as numbers and not as strings
 
                         // Check if Strings represents Numbers
-                        Regex nummberRegex = new Regex("^[0-9]+$");
-                        Match regexMatchX = nummberRegex.Match(xString);
-                        Match regexMatchY = nummberRegex.Match(yString);
+                        Regex numberRegex = new Regex("^[0-9]+$");
+                        Match regexMatchX = numberRegex.Match(xString);
+                        Match regexMatchY = numberRegex.Match(yString);
 
                         // Only when both cells are all digits are they padded, e.g. "7" becomes
                         // "07" beside "12" and sorts before it. The shorter is padded to the
@@ -160,7 +160,7 @@ namespace Brarivik.ServiceTool
             }
         }
 
-        public uint IPAddressToLong(IPAddress oIP)
+        public uint IPAddressToUInt32(IPAddress oIP)
         {
             byte[] bytes = oIP.GetAddressBytes();
             return (Convert.ToUInt32(bytes[0]) << 24) + (Convert.ToUInt32(bytes[1]) << 16) + (Convert.ToUInt32(bytes[2]) << 8) + Convert.ToUInt32(bytes[3]);

@@ -534,7 +534,7 @@ namespace Brarivik.ServiceTool
 				}
 				else if (_ipatDeviceManager.GetIsBeepSlaveDevice(macListOfSelectedDevice))
 				{
-					list2.Add(_ipatDeviceManager.GetBeepMasterMacAdressFromSlave(macListOfSelectedDevice));
+					list2.Add(_ipatDeviceManager.GetBeepMasterMacAddressFromSlave(macListOfSelectedDevice));
 				}
 			}
 			// A master is collected once for itself and once for each selected slave. Distinct

@@ -61,17 +61,17 @@ namespace Brarivik.ServiceTool
     }
 
     /// <summary>
-    /// The BEEP column text. StatisId1 holds either a Strings key or ready text, StatusId2 a slave
+    /// The BEEP column text. StatusId1 holds either a Strings key or ready text, StatusId2 a slave
     /// number; only keys are translated.
     /// </summary>
     internal class BeepStatus
     {
-        public string StatisId1 { get; set; } = "";
+        public string StatusId1 { get; set; } = "";
         public string Splitter1 { get; set; } = "";
         public string MasterAddress { get; set; } = "";
         public string Splitter2 { get; set; } = "";
         public string StatusId2 { get; set; } = "";
 
-        public string LocalizedText => ViewDevice.Translate(StatisId1) + Splitter1 + MasterAddress + Splitter2 + ViewDevice.Translate(StatusId2);
+        public string LocalizedText => ViewDevice.Translate(StatusId1) + Splitter1 + MasterAddress + Splitter2 + ViewDevice.Translate(StatusId2);
     }
 }
