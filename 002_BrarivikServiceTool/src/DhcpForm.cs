@@ -11,7 +11,7 @@ using System.Windows.Forms;
 namespace Brarivik.ServiceTool
 {
     /// <summary>
-    /// The caller reads StartDhcpServer, AdapterDhcp and LeaseTime after the dialog closes.
+    /// The caller reads StartDhcpServer, GetSelectedNetworkAdapterIp() and LeaseTime after the dialog closes.
     /// StartDhcpServer is true only after a successful write click.
     /// </summary>
     public class DhcpForm : Form
@@ -44,7 +44,7 @@ namespace Brarivik.ServiceTool
             _ipathelpers = IpatHelpers.HelpersInstance;
             // Seeds the restore text, so unchecking "infinite" before ever checking it shows
             // uint.MaxValue.
-            _backupedLeaseTimeString = _infiniteLeaseTime.ToString();
+            _backedUpLeaseTimeString = _infiniteLeaseTime.ToString();
         }
 
         private void ButtonCancel_Click(object sender, EventArgs e)
@@ -134,7 +134,7 @@ namespace Brarivik.ServiceTool
             StatusBar.Items["ToolStripStatusLabel_Info"].Text = Strings.IdThereAreNoSuitableNetworkAdapters;
         }
 
-        private string _backupedLeaseTimeString;
+        private string _backedUpLeaseTimeString;
 
         private void Button_WriteToDevice_Click(object sender, EventArgs e)
         {
@@ -177,7 +177,7 @@ namespace Brarivik.ServiceTool
         /// <summary>
         /// Throws when nothing is selected, because index -1 is outside the list.
         /// </summary>
-        public string GetSelectecNetworkAdapterIp()
+        public string GetSelectedNetworkAdapterIp()
         {
             return _ipCollectionList[ComboBox_Adapter.SelectedIndex];
         }
@@ -236,7 +236,7 @@ namespace Brarivik.ServiceTool
                                     + ipInterfaceOfCurrentAdapter.UnicastAddresses.Count
                                     );
 
-                                //use adapter[k], where an IP is found (and the first found only)
+                                // uses the first address k of this adapter that passes (one entry per adapter only)
                                 break;
                             }
                         }
@@ -266,9 +266,7 @@ namespace Brarivik.ServiceTool
                 // Parsing as long lets values above uint.MaxValue be rejected instead of
                 // overflowing. For example, "4294967296" parses but fails the range check, and
                 // "-1" fails the lower bound.
-                bool isNumber = long.TryParse(TextBox_LeaseTime.Text, out long l);
-
-                if (isNumber
+                if (long.TryParse(TextBox_LeaseTime.Text, out long l)
                     && Convert.ToInt64(TextBox_LeaseTime.Text) >= 0
                     && Convert.ToInt64(TextBox_LeaseTime.Text) <= uint.MaxValue)
                 {
@@ -298,12 +296,12 @@ namespace Brarivik.ServiceTool
             }
         }
 
-        private void checkBox_LeaseTimePermanent_CheckedChanged(object sender, EventArgs e)
+        private void checkBox_LeaseTimeInfinite_CheckedChanged(object sender, EventArgs e)
         {
             if (checkBox_LeaseTimeInfinite.Checked)
             {
                 // Keeps the typed value so that unchecking can restore it.
-                _backupedLeaseTimeString = TextBox_LeaseTime.Text;
+                _backedUpLeaseTimeString = TextBox_LeaseTime.Text;
                 TextBox_LeaseTime.Enabled = false;
                 LeaseTime = uint.MaxValue;
                 StatusBar.Items[0].Text = "";
@@ -319,7 +317,7 @@ namespace Brarivik.ServiceTool
                     // Checked is false at this point, so this fires TextChanged validation. An
                     // empty or non-numeric backup makes the conversion throw, and the catch falls
                     // back to uint.MaxValue.
-                    TextBox_LeaseTime.Text = _backupedLeaseTimeString;
+                    TextBox_LeaseTime.Text = _backedUpLeaseTimeString;
                     LeaseTime = Convert.ToUInt32(TextBox_LeaseTime.Text);
                 }
                 catch
@@ -329,7 +327,7 @@ namespace Brarivik.ServiceTool
                 }
                 // The backup is cleared, so a later uncheck restores only text saved by a newer
                 // check.
-                _backupedLeaseTimeString = "";
+                _backedUpLeaseTimeString = "";
                 TextBox_LeaseTime.Enabled = true;
             }
         }
@@ -423,7 +421,7 @@ namespace Brarivik.ServiceTool
             this.checkBox_LeaseTimeInfinite.TabIndex = 18;
             this.checkBox_LeaseTimeInfinite.Text = "[LeaseTimePermanent]";
             this.checkBox_LeaseTimeInfinite.UseVisualStyleBackColor = true;
-            this.checkBox_LeaseTimeInfinite.CheckedChanged += new System.EventHandler(this.checkBox_LeaseTimePermanent_CheckedChanged);
+            this.checkBox_LeaseTimeInfinite.CheckedChanged += new System.EventHandler(this.checkBox_LeaseTimeInfinite_CheckedChanged);
             // 
             // TextBox_LeaseTime
             // 

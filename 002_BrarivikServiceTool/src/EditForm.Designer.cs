@@ -270,7 +270,7 @@ namespace Brarivik.ServiceTool
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "EditIpForm";
 
-            this.KeyDown += this.EditIpForm_KeyDown;
+            this.KeyDown += this.EditForm_KeyDown;
 
             GroupBox_IpSettings.ResumeLayout(false);
             GroupBox_IpSettings.PerformLayout();

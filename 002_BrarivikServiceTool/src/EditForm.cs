@@ -83,7 +83,7 @@ namespace Brarivik.ServiceTool
             Close();
         }
 
-        private void EditIpForm_KeyDown(object sender, KeyEventArgs e)
+        private void EditForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape)
             {
@@ -117,7 +117,7 @@ namespace Brarivik.ServiceTool
             groupBox_NameChange.Text = Strings.IdStationName + ":";
             Label_Mac.Text = Strings.IdMacAddress;
             // With several devices the typed address is the start address.
-            Label_Ip.Text = Convert.ToString(_ipConfigurationsOfSelectedDevices.Count == 1 ? Strings.IdIpAddress : Strings.IdIpStartAddress);
+            Label_Ip.Text = _ipConfigurationsOfSelectedDevices.Count == 1 ? Strings.IdIpAddress : Strings.IdIpStartAddress;
             Label_SubnetMask.Text = Strings.IdNetmask;
             Label_Gateway.Text = Strings.IdGateway;
             Text = Strings.IdChangeDeviceConfiguration;
@@ -144,7 +144,7 @@ namespace Brarivik.ServiceTool
             // In rotary mode the box holds only the first three segments and the label holds ".N",
             // so both are joined before parsing. Parse throws FormatException on text that is not
             // an address.
-            NewIpAddress = IPAddress.Parse(Convert.ToString(_isRotaryMode ? TextBox_Ip.Text + Label_LastIpSegment.Text : TextBox_Ip.Text));
+            NewIpAddress = IPAddress.Parse(_isRotaryMode ? TextBox_Ip.Text + Label_LastIpSegment.Text : TextBox_Ip.Text);
             NewSubnetMask = IPAddress.Parse(TextBox_SubnetMask.Text);
             NewGateway = IPAddress.Parse(TextBox_Gateway.Text);
             // A name change is reported only when exactly one device is selected.
@@ -380,7 +380,7 @@ namespace Brarivik.ServiceTool
         }
         public void TextBoxNewNameKeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13) && Button_Write.Enabled)
+            if (e.KeyChar == Convert.ToChar((int)Keys.Return) && Button_Write.Enabled)
             {
                 ButtonWriteClick();
             }
@@ -392,27 +392,27 @@ namespace Brarivik.ServiceTool
         /// </summary>
         private bool AreIpSegmentsTheSame(List<IPAddress> ipAddresses, byte[] segmentIndices)
         {
-            bool isTheSamne = true;
+            bool isTheSame = true;
 
             if (ipAddresses.Count > 0)
             {
                 byte[] originalIpAddress = ipAddresses[0].GetAddressBytes();
                 foreach (IPAddress ip in ipAddresses)
                 {
-                    byte[] currentIpAdress = ip.GetAddressBytes();
+                    byte[] currentIpAddress = ip.GetAddressBytes();
                     foreach (byte index in segmentIndices)
                     {
-                        if (originalIpAddress[index] != currentIpAdress[index])
+                        if (originalIpAddress[index] != currentIpAddress[index])
                         {
-                            isTheSamne = false;
+                            isTheSame = false;
                             break;
                         }
                     }
-                    if (!isTheSamne)
+                    if (!isTheSame)
                         break;
                 }
             }
-            return isTheSamne;
+            return isTheSame;
         }
 
         private void FillTextboxSuggestionsWithIps(TextBox textBox, List<IPAddress> suggestedIPs, int numberOfSegments, string fallbackValue)
@@ -446,10 +446,10 @@ namespace Brarivik.ServiceTool
 
         private void SelectLastSegment(TextBox textBox)
         {
-            int lastSegmentSeperatorIndex = textBox.Text.LastIndexOf('.');
-            if (lastSegmentSeperatorIndex > 0)
+            int lastSegmentSeparatorIndex = textBox.Text.LastIndexOf('.');
+            if (lastSegmentSeparatorIndex > 0)
             {
-                textBox.Select(lastSegmentSeperatorIndex + 1, textBox.Text.Length - lastSegmentSeperatorIndex);
+                textBox.Select(lastSegmentSeparatorIndex + 1, textBox.Text.Length - lastSegmentSeparatorIndex);
             }
         }
 
@@ -538,7 +538,7 @@ namespace Brarivik.ServiceTool
         private bool TryToGetNewIpFromTextBoxes(out IPAddress newIpAddress, uint increment)
         {
             newIpAddress = null;
-            if (IPAddress.TryParse(Convert.ToString(_isRotaryMode ? TextBox_Ip.Text + Label_LastIpSegment.Text : TextBox_Ip.Text), out newIpAddress))
+            if (IPAddress.TryParse(_isRotaryMode ? TextBox_Ip.Text + Label_LastIpSegment.Text : TextBox_Ip.Text, out newIpAddress))
             {
                 if (increment > 0)
                 {
@@ -581,7 +581,7 @@ namespace Brarivik.ServiceTool
             IsNameChanged = (_oldName != TextBox_NewName.Text);
             if (_oldIpAddress != null & _oldGateway != null & _oldSubnetMask != null)
             {
-                _isIpConfigurationChanged = (((_oldIpAddress.ToString() != Convert.ToString(_isRotaryMode ? TextBox_Ip.Text + Label_LastIpSegment.Text : TextBox_Ip.Text)) | (_oldGateway.ToString() != TextBox_Gateway.Text)) | (_oldSubnetMask.ToString() != TextBox_SubnetMask.Text));
+                _isIpConfigurationChanged = (((_oldIpAddress.ToString() != (_isRotaryMode ? TextBox_Ip.Text + Label_LastIpSegment.Text : TextBox_Ip.Text)) | (_oldGateway.ToString() != TextBox_Gateway.Text)) | (_oldSubnetMask.ToString() != TextBox_SubnetMask.Text));
             }
             else if (((_oldIpAddress == null & TextBox_Ip.Text != "") | (_oldGateway == null & TextBox_Gateway.Text != "")) | (_oldSubnetMask == null & TextBox_SubnetMask.Text != ""))
             {
@@ -617,18 +617,15 @@ namespace Brarivik.ServiceTool
                 _isSubmitIpAllowed = true;
                 string isNetworkConfigurationOkMessageText = "";
 
-                _isSubmitIpAllowed = _ipathelpers.IsNetworkConfigurationOk(Convert.ToString(_isRotaryMode ? TextBox_Ip.Text + Label_LastIpSegment.Text : TextBox_Ip.Text), TextBox_SubnetMask.Text, TextBox_Gateway.Text, _ipConfigurationsOfSelectedDevices.Count, ref isNetworkConfigurationOkMessageText);
+                _isSubmitIpAllowed = _ipathelpers.IsNetworkConfigurationOk(_isRotaryMode ? TextBox_Ip.Text + Label_LastIpSegment.Text : TextBox_Ip.Text, TextBox_SubnetMask.Text, TextBox_Gateway.Text, _ipConfigurationsOfSelectedDevices.Count, ref isNetworkConfigurationOkMessageText);
                 // Any message from the helper blocks the write, even if the helper returned true.
                 if (isNetworkConfigurationOkMessageText != "")
                 {
                     allMessages.Add(isNetworkConfigurationOkMessageText);
                     _isSubmitIpAllowed = false;
                 }
-                bool isIpRangeOk;
-                List<string> checkIpRangeErrorMessages;
-                isIpRangeOk = CheckIpRange(out checkIpRangeErrorMessages);
                 // &= keeps a failure found above.
-                _isSubmitIpAllowed &= isIpRangeOk;
+                _isSubmitIpAllowed &= CheckIpRange(out List<string> checkIpRangeErrorMessages);
                 allMessages.AddRange(checkIpRangeErrorMessages);
             }
             else

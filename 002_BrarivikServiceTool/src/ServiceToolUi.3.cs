@@ -604,14 +604,14 @@ namespace Brarivik.ServiceTool
 				if (_dhcpForm.ShowDialog(this) == DialogResult.OK && _dhcpForm.StartDhcpServer)
 				{
 					// Another DHCP server only produces a warning. Startup continues anyway.
-					if (_dhcpServer.IsAnotherDhcpServerPresent(IPAddress.Parse(_dhcpForm.GetSelectecNetworkAdapterIp())))
+					if (_dhcpServer.IsAnotherDhcpServerPresent(IPAddress.Parse(_dhcpForm.GetSelectedNetworkAdapterIp())))
 					{
 						ShowErrorMessages(this, new List<string> { Strings.IdWarningThereSeemsToBeAnotherDhcpServerInTheNetwork });
 					}
 					// Any previous instance is stopped first, so Start opens the adapter and lease
 					// time chosen now.
 					_dhcpServer.Stop();
-					if (_dhcpServer.Start(_dhcpForm.GetSelectecNetworkAdapterIp(), _dhcpForm.LeaseTime))
+					if (_dhcpServer.Start(_dhcpForm.GetSelectedNetworkAdapterIp(), _dhcpForm.LeaseTime))
 					{
 						_isDhcpServerActive = true;
 						SetTextOfToolStripStatusLabel(Strings.IdWaitForDevicesToBeFoundViaDhcpThenSelectDeviceAndAssignIpAddressWithChangeF2, Color.Red, true, 270);
