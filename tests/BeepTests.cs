@@ -32,7 +32,7 @@ namespace Brarivik.Tests
             {
                 WaitForBeep(h, Slave1, "Supported");
                 h.Select(Master);
-                h.Call("MasterMode", true);
+                h.Call("SetBeepMasterMode", true);
                 WaitForBeep(h, Master, "M: 127.0.0.14");
                 WaitForBeep(h, Slave1, "M: 127.0.0.14, S: 00");
                 WaitForBeep(h, Slave2, "M: 127.0.0.14, S: 01");
@@ -46,7 +46,7 @@ namespace Brarivik.Tests
             using (var h = Search(true))
             {
                 h.Select(Master);
-                h.Call("MasterMode", false);
+                h.Call("SetBeepMasterMode", false);
                 WaitForBeep(h, Master, "Supported");
                 WaitForBeep(h, Slave1, "Supported");
                 WaitForBeep(h, Slave2, "Supported");

@@ -97,9 +97,7 @@ namespace Brarivik.ServiceTool
                     IbtpCommunication currentIbtpCommunication =
                         _ibtpCommunicationManager.IbtpCommunications[args.IbtpDevice.NetworkAdapterIp];
 
-                    string currentSystemTime = DateTime.Now.ToLongTimeString();
-
-                    log.Debug(currentSystemTime + " Add IBTP ACTIVE PROTOCOL scan job for IP = " +
+                    log.Debug(DateTime.Now.ToLongTimeString() + " Add IBTP ACTIVE PROTOCOL scan job for IP = " +
                         args.IbtpDevice.IpAddress);
 
                     _ibtpScanScheduler.AddJob(currentIbtpCommunication, args.IbtpDevice.MacAddress, args.IbtpDevice.IpAddress);
@@ -728,7 +726,7 @@ namespace Brarivik.ServiceTool
         /// An empty selection returns false. Unlike the availability checks,
         /// _checkFunctionAvailability does not override the result.
         /// </summary>
-        private bool NoSelectedDeviceHasAnActivePclConnection()
+        private bool NoSelectedDeviceHasAnActivePlcConnection()
         {
             bool result = _macListOfSelectedDevices.Count != 0;
 
@@ -851,7 +849,7 @@ namespace Brarivik.ServiceTool
                     {
                         List<IPAddress> devicesWithChangedWriteProtection = new List<IPAddress>();
                         List<IPAddress> devicesWithFailedWriteProtectionChanged = new List<IPAddress>();
-                        List<IPAddress> devicesWithoutAnswerPasswordInvalid = new List<IPAddress>();
+                        List<IPAddress> devicesWithoutAnswer = new List<IPAddress>();
 
                         foreach (PhysicalAddress macAddress in tempMacListOfSelectedDevices)
                         {
@@ -889,7 +887,7 @@ namespace Brarivik.ServiceTool
                             }
                             else if (loginResult == ArgeeCommunication.TryToLoginResult.NoAnswer)
                             {
-                                devicesWithoutAnswerPasswordInvalid.Add(ip);
+                                devicesWithoutAnswer.Add(ip);
                             }
                         }
 
@@ -899,10 +897,10 @@ namespace Brarivik.ServiceTool
                             failureMessage.AppendLine(Strings.IdFailedToChangeTheWriteProtectionForTheFollowingDeviceS);
                             failureMessage.AppendLine(string.Join(", ", devicesWithFailedWriteProtectionChanged));
                         }
-                        if (devicesWithoutAnswerPasswordInvalid.Count > 0)
+                        if (devicesWithoutAnswer.Count > 0)
                         {
                             failureMessage.AppendLine(Strings.IdTheFollowingDeviceSDidNotAnswer);
-                            failureMessage.Append(string.Join(", ", devicesWithoutAnswerPasswordInvalid));
+                            failureMessage.Append(string.Join(", ", devicesWithoutAnswer));
                         }
                         
                         if (failureMessage.Length != 0)
@@ -928,11 +926,11 @@ namespace Brarivik.ServiceTool
             List<IPAddress> ipAddressesOfDevicesWithActiveProtocols)
         {
             List<IPAddress> ipOfDevicesWithActiveProtocolAndNoArgeeProgramRunning = new List<IPAddress>();
-            List<IPAddress> ipAddressesOfDevicesWithArgeeEnabled = IPsOfDevicesWithRunningArgeePrograms;
+            List<IPAddress> ipAddressesOfDevicesWithRunningArgeeProgram = IPsOfDevicesWithRunningArgeePrograms;
 
             foreach (IPAddress currentIp in ipAddressesOfDevicesWithActiveProtocols)
             {
-                if (!ipAddressesOfDevicesWithArgeeEnabled.Contains(currentIp) &&
+                if (!ipAddressesOfDevicesWithRunningArgeeProgram.Contains(currentIp) &&
                     !ipOfDevicesWithActiveProtocolAndNoArgeeProgramRunning.Contains(currentIp))
                 {
                     ipOfDevicesWithActiveProtocolAndNoArgeeProgramRunning.Add(currentIp);
@@ -957,7 +955,7 @@ namespace Brarivik.ServiceTool
         /// records unchanged. Enabling starts a BEEP scan that reads the mode and slaves back.
         /// Disabling clears the master flag and unlinks its slaves in the device manager.
         /// </summary>
-        private void MasterMode(bool enable)
+        private void SetBeepMasterMode(bool enable)
         {
             foreach (PhysicalAddress currentMacAddress in _macListOfSelectedDevices)
             {

@@ -519,7 +519,7 @@ private void toolStripMenuItem_EnableMaster_Click(object sender, EventArgs e)
 {
 Task.Factory.StartNew(() =>
 {
-this.MasterMode(true);
+this.SetBeepMasterMode(true);
 CheckButtons();
 },
 CancellationToken.None,
@@ -530,7 +530,7 @@ private void toolStripMenuItem_DisableMaster_Click(object sender, EventArgs e)
 {
 Task.Factory.StartNew(() =>
 {
-this.MasterMode(false);
+this.SetBeepMasterMode(false);
 CheckButtons();
 },
 CancellationToken.None,

@@ -154,30 +154,30 @@ namespace Brarivik.ServiceTool
         {
             if (address == null || subnetMask == null) return null;
             
-            byte[] ipAdressBytes = address.GetAddressBytes();
+            byte[] ipAddressBytes = address.GetAddressBytes();
             byte[] subnetMaskBytes = subnetMask.GetAddressBytes();
     
             // Mixing an IPv4 address with an IPv6 mask, or the other way round, gives byte arrays
             // of different length and throws here.
-            if (ipAdressBytes.Length != subnetMaskBytes.Length)
+            if (ipAddressBytes.Length != subnetMaskBytes.Length)
                 throw new ArgumentException("Lengths of IP address and subnet mask do not match.");
 
-            byte[] broadcastAddress = new byte[ipAdressBytes.Length];
-            for (int i = 0; i < broadcastAddress.Length; i++)
+            byte[] networkAddressBytes = new byte[ipAddressBytes.Length];
+            for (int i = 0; i < networkAddressBytes.Length; i++)
             {
-                broadcastAddress[i] = (byte)(ipAdressBytes[i] & subnetMaskBytes[i]);
+                networkAddressBytes[i] = (byte)(ipAddressBytes[i] & subnetMaskBytes[i]);
             }
-            return new IPAddress(broadcastAddress);
+            return new IPAddress(networkAddressBytes);
         }
         
         /// <summary>
         /// Both addresses are masked with the one mask passed in, so the device's mask decides the
         /// subnet even when the adapter's own mask is different.
         /// </summary>
-        private bool IsInSameSubnet(IPAddress address2, IPAddress address, IPAddress subnetMask)
+        private bool IsInSameSubnet(IPAddress deviceAddress, IPAddress adapterAddress, IPAddress subnetMask)
         {
-            IPAddress network1 = GetNetworkAddress(address, subnetMask);
-            IPAddress network2 = GetNetworkAddress(address2, subnetMask);
+            IPAddress network1 = GetNetworkAddress(adapterAddress, subnetMask);
+            IPAddress network2 = GetNetworkAddress(deviceAddress, subnetMask);
 
             if (network1 == null || network2 == null) return false;
             
@@ -325,32 +325,31 @@ namespace Brarivik.ServiceTool
         }
 
         /// <summary>
-        /// False as soon as any selected device runs an ARGEE program, despite the local variable's
-        /// name.
+        /// False as soon as any selected device runs an ARGEE program.
         /// </summary>
         private bool AllSelectedDevicesHaveNoRunningArgeeProgram
         {
             get
             {
-                bool allSelectedDevicesAreRunning = true;
+                bool noSelectedDeviceRunsArgeeProgram = true;
                 foreach (PhysicalAddress macAddress in _macListOfSelectedDevices)
                 {
                     if (_ipatDeviceManager.GetIsArgeeRunning(macAddress))
                     {
-                        allSelectedDevicesAreRunning = false;
+                        noSelectedDeviceRunsArgeeProgram = false;
                     }
                 }
                 
                 if (_macListOfSelectedDevices.Count == 0) {
-                    allSelectedDevicesAreRunning = false;
+                    noSelectedDeviceRunsArgeeProgram = false;
                 }
               
                 if (_checkFunctionAvailability == false)
                 {
-                    allSelectedDevicesAreRunning = true;
+                    noSelectedDeviceRunsArgeeProgram = true;
                 }
 
-                return allSelectedDevicesAreRunning;
+                return noSelectedDeviceRunsArgeeProgram;
             }
         }
 
@@ -783,7 +782,7 @@ namespace Brarivik.ServiceTool
             
             // WinPcap is set up off the calling thread. This task runs at the same time as the
             // IBTP, MTXP, DHCP, ARGEE and BEEP setup below.
-            Task t1 = Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
             {
                 log.Debug("Before InitializeWinPcap() in InitializeIpAddressTool() (own task)");
                 InitializeWinPcap();
