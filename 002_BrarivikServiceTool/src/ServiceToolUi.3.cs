@@ -143,8 +143,8 @@ namespace Brarivik.ServiceTool
 		private void ButtonCombinedFactoryReset()
 		{
 			PhysicalAddress physicalAddress = _macOfSelectedDevice;
-			List<IPAddress> activeProtocolIpAddresses = new List<IPAddress>();
-			CheckDevicesForActiveProtocols(new List<PhysicalAddress> { physicalAddress }.ToList(), out activeProtocolIpAddresses);
+			List<IPAddress> activeProtocolIpAddresses;
+			CheckDevicesForActiveProtocols(new List<PhysicalAddress> { physicalAddress }, out activeProtocolIpAddresses);
 			// The reset is refused outright when a PLC connection is active, unless every selected
 			// device runs an ARGEE program. In that case the user is asked instead.
 			if (!AllSelectedDevicesHaveARunningArgeeProgram && activeProtocolIpAddresses.Count > 0)
@@ -158,15 +158,15 @@ namespace Brarivik.ServiceTool
 			}
 			if (physicalAddress != null)
 			{
-				string value = Strings.IdResetTheDeviceToFactorySettings;
+				string questionText = Strings.IdResetTheDeviceToFactorySettings;
 				string argeeResetRemarkText = GetArgeeResetRemarkText(physicalAddress);
-				value = value + Environment.NewLine + Environment.NewLine + argeeResetRemarkText;
-				if (ShowMessageBoxWithYesNoQuestion(value) != DialogResult.Yes)
+				questionText = questionText + Environment.NewLine + Environment.NewLine + argeeResetRemarkText;
+				if (ShowMessageBoxWithYesNoQuestion(questionText) != DialogResult.Yes)
 				{
 					return;
 				}
-				bool flag = false;
-				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress((object)physicalAddress);
+				bool resetSent = false;
+				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress(physicalAddress);
 				// A device takes the full reset path when it supports it or when availability
 				// checks are off. The legacy path runs only when checks are on and full reset is
 				// unsupported. A device that is not IBTP sends nothing here.
@@ -176,14 +176,14 @@ namespace Brarivik.ServiceTool
 					{
 						if (!IsIbtpDevicePresent(physicalAddress))
 						{
-							ShowDeviceDidNotAnswerMessage(new List<PhysicalAddress> { physicalAddress }.ToList());
+							ShowDeviceDidNotAnswerMessage(new List<PhysicalAddress> { physicalAddress });
 						}
 						else if (!_ipatDeviceManager.GetSupportsGomRead(physicalAddress) || CheckDeviceAndTryToLoginForFactoryReset(physicalAddress))
 						{
 							IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(physicalAddress);
 							_ibtpCommunicationManager.IbtpCommunications[networkAdapterIp].FactoryReset(physicalAddress, ipAddress);
 							log.Debug("Send factory reset via IBTP to " + (physicalAddress?.ToString()));
-							flag = true;
+							resetSent = true;
 						}
 					}
 				}
@@ -191,25 +191,25 @@ namespace Brarivik.ServiceTool
 				{
 					if (_ipatDeviceManager.GetIsDcpDevice(physicalAddress))
 					{
-						flag = _dcpCommunication.FactoryReset(_ipatDeviceManager.GetNetworkAdapterIp(physicalAddress, isIbtpDevice: false, isDcpDevice: true), physicalAddress);
+						resetSent = _dcpCommunication.FactoryReset(_ipatDeviceManager.GetNetworkAdapterIp(physicalAddress, isIbtpDevice: false, isDcpDevice: true), physicalAddress);
 						log.Debug("Send factory reset via DCP to" + physicalAddress);
 					}
 					else if (_ipatDeviceManager.GetIsIbtpDevice(physicalAddress))
 					{
 						if (!IsIbtpDevicePresent(physicalAddress))
 						{
-							ShowDeviceDidNotAnswerMessage(new List<PhysicalAddress> { physicalAddress }.ToList());
+							ShowDeviceDidNotAnswerMessage(new List<PhysicalAddress> { physicalAddress });
 						}
 						else
 						{
-							IPAddress networkAdapterIp3 = _ipatDeviceManager.GetNetworkAdapterIp(physicalAddress);
-							_ibtpCommunicationManager.IbtpCommunications[networkAdapterIp3].LegacyFactoryReset(physicalAddress, ipAddress);
+							IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(physicalAddress);
+							_ibtpCommunicationManager.IbtpCommunications[networkAdapterIp].LegacyFactoryReset(physicalAddress, ipAddress);
 							log.Debug("Send legacy factory reset via IBTP to" + physicalAddress);
-							flag = true;
+							resetSent = true;
 						}
 					}
 				}
-				if (flag)
+				if (resetSent)
 				{
 					// A running, unlocked ARGEE program is marked as no longer running, so the
 					// list reflects the state after the reset.
@@ -250,7 +250,7 @@ namespace Brarivik.ServiceTool
 				ComparableIpAddress ipAddress = argeeDevice.IpAddress;
 				using (TcpCommunication tcpCommunication = new TcpCommunication())
 				{
-					if (!tcpCommunication.Connect((IPAddress)ipAddress, 58553))
+					if (!tcpCommunication.Connect(ipAddress, 58553))
 					{
 						return;
 					}
@@ -275,15 +275,15 @@ namespace Brarivik.ServiceTool
 		{
 			// The selection is copied so the background task works on a fixed list even if the
 			// selection changes meanwhile.
-			List<PhysicalAddress> list = CopyMacAddressList(_macListOfSelectedDevices);
-			CheckDevicesForActiveProtocols(list.ToList(), out var activeProtocolIpAddresses);
-			List<PhysicalAddress> list2 = MacAddressesOfSelectedDevicesNotAnswering;
+			List<PhysicalAddress> macAddresses = CopyMacAddressList(_macListOfSelectedDevices);
+			CheckDevicesForActiveProtocols(macAddresses, out var activeProtocolIpAddresses);
+			List<PhysicalAddress> macAddressesNotAnswering = MacAddressesOfSelectedDevicesNotAnswering;
 			List<IPAddress> devicesWithActiveProtocolAndNoArgeeProgramRunning = GetDevicesWithActiveProtocolAndNoArgeeProgramRunning(activeProtocolIpAddresses);
 			// Non-answering devices are reported before the PLC check. Either result cancels the
 			// whole operation.
-			if (list2.Count > 0)
+			if (macAddressesNotAnswering.Count > 0)
 			{
-				ShowDeviceDidNotAnswerMessage(list2);
+				ShowDeviceDidNotAnswerMessage(macAddressesNotAnswering);
 				return;
 			}
 			if (devicesWithActiveProtocolAndNoArgeeProgramRunning.Count > 0)
@@ -295,7 +295,7 @@ namespace Brarivik.ServiceTool
 			{
 				Task.Factory.StartNew(delegate
 				{
-					SetArgeeProgramState(false, list, true);
+					SetArgeeProgramState(false, macAddresses, true);
 				}, CancellationToken.None, TaskCreationOptions.PreferFairness, TaskScheduler.Default);
 			}
 		}
@@ -306,9 +306,8 @@ namespace Brarivik.ServiceTool
 			{
 				IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(_macOfSelectedDevice);
 				ArgeeCommunication argeeCommunication = _argeeCommunicationManager.ArgeeCommunications[networkAdapterIp];
-				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress((object)_macOfSelectedDevice, true, false);
-				// The result stays NotSet if the call does not set it, and it is shown in either
-				// case.
+				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress(_macOfSelectedDevice, true, false);
+				// The result is shown whether or not the call succeeds.
 				ArgeeCommunication.TryIsLoginValidResult isLoginValidResult = ArgeeCommunication.TryIsLoginValidResult.NotSet;
 				argeeCommunication.TryIsLoginValid(_macOfSelectedDevice, ipAddress, out isLoginValidResult);
 				log.Debug("IsLoginValid = " + isLoginValidResult);
@@ -322,14 +321,14 @@ namespace Brarivik.ServiceTool
 			{
 				IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(_macOfSelectedDevice);
 				ArgeeCommunication argeeCommunication = _argeeCommunicationManager.ArgeeCommunications[networkAdapterIp];
-				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress((object)_macOfSelectedDevice, true, false);
+				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress(_macOfSelectedDevice, true, false);
 				// The password handler is attached only for this call and detached afterwards, so
 				// repeated logins do not stack handlers.
 				argeeCommunication.NeedPasswordForArgeeDeviceEventHandler += AskForPassword;
 				argeeCommunication.DefaultWebserverPassword = _defaultWebserverPassword;
-				ArgeeCommunication.TryToLoginResult value = argeeCommunication.TryToLogIn(_macOfSelectedDevice, ipAddress, 3);
+				ArgeeCommunication.TryToLoginResult loginResult = argeeCommunication.TryToLogIn(_macOfSelectedDevice, ipAddress, 3);
 				argeeCommunication.NeedPasswordForArgeeDeviceEventHandler -= AskForPassword;
-				ShowMessageBox(value.ToString(), MessageBoxIcon.Hand);
+				ShowMessageBox(loginResult.ToString(), MessageBoxIcon.Hand);
 			}
 		}
 
@@ -343,13 +342,13 @@ namespace Brarivik.ServiceTool
 				_dhcpServerListImportLastFilename = filename;
 				foreach (DataRow row in dataTableFromCsvFile.Rows)
 				{
-					// Column order is MAC, address, subnet mask, then a fourth address. Colons are
+					// Column order is MAC, address, subnet mask, then the gateway. Colons are
 					// removed before parsing, so "00:11:22:33:44:55" is read as "001122334455".
 					PhysicalAddress macAddress = PhysicalAddress.Parse(row[0].ToString().Replace(":", "").Trim());
-					IPAddress address = IPAddress.Parse(row[1].ToString().Trim());
+					IPAddress ipAddress = IPAddress.Parse(row[1].ToString().Trim());
 					IPAddress subnetMask = IPAddress.Parse(row[2].ToString().Trim());
-					IPAddress ipAddress = IPAddress.Parse(row[3].ToString().Trim());
-					_dhcpServer.AssignIpData(macAddress, address, subnetMask, ipAddress);
+					IPAddress gateway = IPAddress.Parse(row[3].ToString().Trim());
+					_dhcpServer.AssignIpData(macAddress, ipAddress, subnetMask, gateway);
 				}
 			}
 			catch
@@ -366,14 +365,14 @@ namespace Brarivik.ServiceTool
 
 		private void LogoutOfDevice()
 		{
-			foreach (PhysicalAddress macListOfSelectedDevice in _macListOfSelectedDevices)
+			foreach (PhysicalAddress macAddress in _macListOfSelectedDevices)
 			{
-				IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(macListOfSelectedDevice);
+				IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(macAddress);
 				ArgeeCommunication argeeCommunication = _argeeCommunicationManager.ArgeeCommunications[networkAdapterIp];
-				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress((object)macListOfSelectedDevice, true, false);
+				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress(macAddress, true, false);
 				// A logout sends a login request with a random 8-character string to each selected
 				// device.
-				argeeCommunication.SendLoginRequest(macListOfSelectedDevice, ipAddress, RandomString(8));
+				argeeCommunication.SendLoginRequest(macAddress, ipAddress, RandomString(8));
 			}
 		}
 
@@ -381,11 +380,11 @@ namespace Brarivik.ServiceTool
 		{
 			if (_macOfSelectedDevice != null)
 			{
-				bool value = _ipatDeviceManager.GetHasActiveProtocols(_macOfSelectedDevice);
+				bool hasActiveProtocols = _ipatDeviceManager.GetHasActiveProtocols(_macOfSelectedDevice);
 				CommonEnums.ActiveProtocolsType activeProtocols = _ipatDeviceManager.GetActiveProtocols(_macOfSelectedDevice);
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.Append("Protocols active: ");
-				stringBuilder.Append(value.ToString());
+				stringBuilder.Append(hasActiveProtocols.ToString());
 				stringBuilder.AppendLine("");
 				stringBuilder.AppendLine(activeProtocols.ToString());
 				log.Debug(stringBuilder.ToString());
@@ -407,11 +406,11 @@ namespace Brarivik.ServiceTool
 			}
 			SetThreadCultureToCurrent();
 			List<PhysicalAddress> macList = CopyMacAddressList(_macListOfSelectedDevices);
-			CheckDevicesForActiveProtocols(macList.ToList(), out var activeProtocolIpAddresses);
-			List<PhysicalAddress> list = MacAddressesOfSelectedDevicesNotAnswering;
-			if (list.Count > 0)
+			CheckDevicesForActiveProtocols(macList, out var activeProtocolIpAddresses);
+			List<PhysicalAddress> macAddressesNotAnswering = MacAddressesOfSelectedDevicesNotAnswering;
+			if (macAddressesNotAnswering.Count > 0)
 			{
-				ShowDeviceDidNotAnswerMessage(list);
+				ShowDeviceDidNotAnswerMessage(macAddressesNotAnswering);
 			}
 			else if (AskForPermissionToMakeChangesWhilePlcConnection(activeProtocolIpAddresses) && CheckAndShowWarningMessageBox(_ipatDeviceManager.GetIpConfigurationChangeWarning(_macOfSelectedDevice)))
 			{
@@ -437,14 +436,14 @@ namespace Brarivik.ServiceTool
 				{
 					return;
 				}
-				bool flag = false;
-				// Names are changed only on DCP devices. For any other device the flag stays false
+				bool nameChanged = false;
+				// Names are changed only on DCP devices. For any other device nameChanged stays false
 				// and the list is not updated.
 				if (_ipatDeviceManager.GetIsDcpDevice(_macOfSelectedDevice) && _editForm.NewName != null)
 				{
-					flag = _dcpCommunication.SetName(_ipatDeviceManager.GetNetworkAdapterIp(_macOfSelectedDevice, isIbtpDevice: false, isDcpDevice: true), _macOfSelectedDevice, _editForm.NewName, permanent: true);
+					nameChanged = _dcpCommunication.SetName(_ipatDeviceManager.GetNetworkAdapterIp(_macOfSelectedDevice, isIbtpDevice: false, isDcpDevice: true), _macOfSelectedDevice, _editForm.NewName, permanent: true);
 				}
-				if (flag)
+				if (nameChanged)
 				{
 					IpatDevice ipatDevice = new IpatDevice();
 					ipatDevice.Identifier = _macOfSelectedDevice;
@@ -465,54 +464,54 @@ namespace Brarivik.ServiceTool
 		public bool SendWink()
 		{
 			bool result = false;
-			List<PhysicalAddress> list = new List<PhysicalAddress>();
-			List<PhysicalAddress> list2 = MacAddressesOfSelectedDevicesNotAnswering;
-			foreach (PhysicalAddress macListOfSelectedDevice in _macListOfSelectedDevices)
+			List<PhysicalAddress> winkFailedDevices = new List<PhysicalAddress>();
+			List<PhysicalAddress> macAddressesNotAnswering = MacAddressesOfSelectedDevicesNotAnswering;
+			foreach (PhysicalAddress macAddress in _macListOfSelectedDevices)
 			{
-				if (_ipatDeviceManager.GetIsIbtpDevice(macListOfSelectedDevice))
+				if (_ipatDeviceManager.GetIsIbtpDevice(macAddress))
 				{
-					IPAddress ipAddress = _ipatDeviceManager.GetIpAddress((object)macListOfSelectedDevice);
-					IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(macListOfSelectedDevice);
+					IPAddress ipAddress = _ipatDeviceManager.GetIpAddress(macAddress);
+					IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(macAddress);
 					// Non-answering IBTP devices are skipped here and reported together below. The
 					// IBTP wink reply is not checked, so success only means the frame was sent.
-					if (!list2.Contains(macListOfSelectedDevice))
+					if (!macAddressesNotAnswering.Contains(macAddress))
 					{
-						_ibtpCommunicationManager.IbtpCommunications[networkAdapterIp].Wink(macListOfSelectedDevice, ipAddress);
+						_ibtpCommunicationManager.IbtpCommunications[networkAdapterIp].Wink(macAddress, ipAddress);
 						result = true;
 					}
 					continue;
 				}
-				if (_ipatDeviceManager.GetIsDcpDevice(macListOfSelectedDevice))
+				if (_ipatDeviceManager.GetIsDcpDevice(macAddress))
 				{
-					if (!_dcpCommunication.Wink(_ipatDeviceManager.GetNetworkAdapterIp(macListOfSelectedDevice, isIbtpDevice: false, isDcpDevice: true), macListOfSelectedDevice))
+					if (!_dcpCommunication.Wink(_ipatDeviceManager.GetNetworkAdapterIp(macAddress, isIbtpDevice: false, isDcpDevice: true), macAddress))
 					{
-						list.Add(macListOfSelectedDevice);
+						winkFailedDevices.Add(macAddress);
 					}
 					else
 					{
 						result = true;
 					}
-					log.Debug("Send wink command via DCP to" + macListOfSelectedDevice);
+					log.Debug("Send wink command via DCP to" + macAddress);
 				}
 			}
 			// Any failure, on either path, stops the wink timer and resets the button, so blinking
 			// does not continue for the rest of the selection.
-			if (list.Count > 0)
+			if (winkFailedDevices.Count > 0)
 			{
 				TimerWink.Enabled = false;
 				ButtonWink.Checked = false;
 				SetWinkIcon(showIconForOn: false);
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.AppendLine(Strings.IdWinkFailedForTheFollowingDeviceS);
-				stringBuilder.AppendLine(ReturnNumberedListOfDevicesWithMacAndIp(list));
+				stringBuilder.AppendLine(ReturnNumberedListOfDevicesWithMacAndIp(winkFailedDevices));
 				ShowMessageBox(stringBuilder.ToString(), MessageBoxIcon.Hand);
 			}
-			if (list2.Count > 0)
+			if (macAddressesNotAnswering.Count > 0)
 			{
 				TimerWink.Enabled = false;
 				ButtonWink.Checked = false;
 				SetWinkIcon(showIconForOn: false);
-				ShowDeviceDidNotAnswerMessage(list2);
+				ShowDeviceDidNotAnswerMessage(macAddressesNotAnswering);
 			}
 			return result;
 		}
@@ -520,41 +519,41 @@ namespace Brarivik.ServiceTool
 		public bool SendBeepNetworkWink()
 		{
 			bool result = false;
-			List<PhysicalAddress> list = MacAddressesOfSelectedDevicesNotAnswering;
+			List<PhysicalAddress> macAddressesNotAnswering = MacAddressesOfSelectedDevicesNotAnswering;
 			IbtpFrame ibtpFrame = new IbtpFrame();
 			ibtpFrame.Ver = 4;
 			ibtpFrame.GomUid = new byte[4] { 0, 90, 0, 22 };
 			ibtpFrame.Cmd = 13;
-			List<PhysicalAddress> list2 = new List<PhysicalAddress>();
-			foreach (PhysicalAddress macListOfSelectedDevice in _macListOfSelectedDevices)
+			List<PhysicalAddress> beepMasterMacAddresses = new List<PhysicalAddress>();
+			foreach (PhysicalAddress macAddress in _macListOfSelectedDevices)
 			{
-				if (_ipatDeviceManager.GetIsBeepMasterDevice(macListOfSelectedDevice))
+				if (_ipatDeviceManager.GetIsBeepMasterDevice(macAddress))
 				{
-					list2.Add(macListOfSelectedDevice);
+					beepMasterMacAddresses.Add(macAddress);
 				}
-				else if (_ipatDeviceManager.GetIsBeepSlaveDevice(macListOfSelectedDevice))
+				else if (_ipatDeviceManager.GetIsBeepSlaveDevice(macAddress))
 				{
-					list2.Add(_ipatDeviceManager.GetBeepMasterMacAddressFromSlave(macListOfSelectedDevice));
+					beepMasterMacAddresses.Add(_ipatDeviceManager.GetBeepMasterMacAddressFromSlave(macAddress));
 				}
 			}
 			// A master is collected once for itself and once for each selected slave. Distinct
 			// makes it receive only one frame.
-			list2 = list2.Distinct().ToList();
-			foreach (PhysicalAddress item in list2)
+			beepMasterMacAddresses = beepMasterMacAddresses.Distinct().ToList();
+			foreach (PhysicalAddress masterMacAddress in beepMasterMacAddresses)
 			{
 				// The mapped master MAC is checked again, because a slave's master may not be
 				// known as a BEEP device.
-				if (!_ipatDeviceManager.GetIsBeepDevice(item))
+				if (!_ipatDeviceManager.GetIsBeepDevice(masterMacAddress))
 				{
 					continue;
 				}
-				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress((object)item);
-				IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(item);
-				if (!list.Contains(item))
+				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress(masterMacAddress);
+				IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(masterMacAddress);
+				if (!macAddressesNotAnswering.Contains(masterMacAddress))
 				{
 					// One frame is reused, and only its MAC is replaced for each master before it
 					// is serialized.
-					ibtpFrame.Mac = item.GetAddressBytes();
+					ibtpFrame.Mac = masterMacAddress.GetAddressBytes();
 					byte[] cmdBuffer = new IbtpFrameConverter().ConvertIbtpFrameToByteArray(ibtpFrame);
 					_ibtpCommunicationManager.IbtpCommunications[networkAdapterIp].SendDataViaUdp(cmdBuffer, ipAddress);
 					result = true;
@@ -644,56 +643,56 @@ namespace Brarivik.ServiceTool
 			// BeginUpdate/EndUpdate batch the list changes so the view redraws once after all
 			// devices.
 			_listView.BeginUpdate();
-			foreach (PhysicalAddress macListOfSelectedDevice in _macListOfSelectedDevices)
+			foreach (PhysicalAddress macAddress in _macListOfSelectedDevices)
 			{
-				bool flag = false;
-				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress((object)macListOfSelectedDevice);
-				if (!_checkFunctionAvailability || _ipatDeviceManager.GetSupportsLegacyFactoryReset(macListOfSelectedDevice))
+				bool resetSent = false;
+				IPAddress ipAddress = _ipatDeviceManager.GetIpAddress(macAddress);
+				if (!_checkFunctionAvailability || _ipatDeviceManager.GetSupportsLegacyFactoryReset(macAddress))
 				{
-					if (_ipatDeviceManager.GetIsDcpDevice(macListOfSelectedDevice))
+					if (_ipatDeviceManager.GetIsDcpDevice(macAddress))
 					{
-						flag = _dcpCommunication.FactoryReset(_ipatDeviceManager.GetNetworkAdapterIp(macListOfSelectedDevice, isIbtpDevice: false, isDcpDevice: true), macListOfSelectedDevice);
-						log.Debug("Send factory reset via DCP to" + macListOfSelectedDevice);
+						resetSent = _dcpCommunication.FactoryReset(_ipatDeviceManager.GetNetworkAdapterIp(macAddress, isIbtpDevice: false, isDcpDevice: true), macAddress);
+						log.Debug("Send factory reset via DCP to" + macAddress);
 					}
-					else if (_ipatDeviceManager.GetIsIbtpDevice(macListOfSelectedDevice))
+					else if (_ipatDeviceManager.GetIsIbtpDevice(macAddress))
 					{
-						IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(macListOfSelectedDevice);
-						_ibtpCommunicationManager.IbtpCommunications[networkAdapterIp].LegacyFactoryReset(macListOfSelectedDevice, ipAddress);
-						log.Debug("Send factory reset via IBTP to" + macListOfSelectedDevice);
-						flag = true;
+						IPAddress networkAdapterIp = _ipatDeviceManager.GetNetworkAdapterIp(macAddress);
+						_ibtpCommunicationManager.IbtpCommunications[networkAdapterIp].LegacyFactoryReset(macAddress, ipAddress);
+						log.Debug("Send factory reset via IBTP to" + macAddress);
+						resetSent = true;
 					}
 				}
-				if (!flag)
+				if (!resetSent)
 				{
 					continue;
 				}
-				IPAddress iPAddress;
+				IPAddress resetIpAddress;
 				IPAddress subNetMask;
-				IPAddress ipAddress2;
-				if (_ipatDeviceManager.GetIsDcpDevice(macListOfSelectedDevice))
+				IPAddress resetGateway;
+				if (_ipatDeviceManager.GetIsDcpDevice(macAddress))
 				{
-					iPAddress = IPAddress.Parse("0.0.0.0");
+					resetIpAddress = IPAddress.Parse("0.0.0.0");
 					subNetMask = IPAddress.Parse("0.0.0.0");
 				}
 				else
 				{
-					iPAddress = IPAddress.Parse("192.168.1.254");
+					resetIpAddress = IPAddress.Parse("192.168.1.254");
 					subNetMask = IPAddress.Parse("255.255.255.0");
 				}
-				int? mode = _ipatDeviceManager.GetMode(macListOfSelectedDevice);
+				int? mode = _ipatDeviceManager.GetMode(macAddress);
 				if (mode.GetValueOrDefault() <= 254 && mode > 0)
 				{
-					iPAddress = IPAddress.Parse("192.168.1." + ipAddress.GetAddressBytes()[3]);
+					resetIpAddress = IPAddress.Parse("192.168.1." + ipAddress.GetAddressBytes()[3]);
 				}
-				ipAddress2 = IPAddress.Parse("0.0.0.0");
+				resetGateway = IPAddress.Parse("0.0.0.0");
 				IpatDevice ipatDevice = new IpatDevice();
-				ipatDevice.Identifier = macListOfSelectedDevice;
-				ipatDevice.MacAddress = macListOfSelectedDevice;
+				ipatDevice.Identifier = macAddress;
+				ipatDevice.MacAddress = macAddress;
 				ipatDevice.Name = "";
-				ipatDevice.IpAddress = iPAddress;
+				ipatDevice.IpAddress = resetIpAddress;
 				ipatDevice.SubNetMask = subNetMask;
-				ipatDevice.Gateway = ipAddress2;
-				ipatDevice.IsDcpDevice = _ipatDeviceManager.GetIsDcpDevice(macListOfSelectedDevice);
+				ipatDevice.Gateway = resetGateway;
+				ipatDevice.IsDcpDevice = _ipatDeviceManager.GetIsDcpDevice(macAddress);
 				_ipatDeviceManager.Add(ipatDevice);
 			}
 			_listView.EndUpdate();
