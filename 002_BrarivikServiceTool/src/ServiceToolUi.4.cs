@@ -68,7 +68,7 @@ namespace Brarivik.ServiceTool
             _ipatHelpers.LanguageId = ld.Id;
             ButtonLanguage.Image = ld.Image;
             InitializeLanguage(ld.CultureInfo);
-            AdjustIpatWindowWith(false);
+            AdjustIpatWindowWidth(false);
         }
 
         private void IpAddressToolUI_Load(object sender, EventArgs e)
@@ -88,8 +88,7 @@ namespace Brarivik.ServiceTool
             // as 0, and any other value prompts on every start.
             if (Properties.Settings.Default.CheckWinPcap != 0)
             {
-                DialogResult res = MessageBox.Show(Strings.IdWinPcapRequired, Strings.IdWinpcapIsNotInstalled, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (res == DialogResult.Yes)
+                if (MessageBox.Show(Strings.IdWinPcapRequired, Strings.IdWinpcapIsNotInstalled, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     FileInfo file = new FileInfo(Assembly.GetExecutingAssembly().Location);
                     DirectoryInfo dir = new DirectoryInfo(file.DirectoryName);
@@ -223,7 +222,7 @@ namespace Brarivik.ServiceTool
         public void IpAddressToolUiLoad()
         {
             // InitializeListView must run before SetLanguage, because SetLanguage ends in
-            // AdjustIpatWindowWith, which measures the list view columns.
+            // AdjustIpatWindowWidth, which measures the list view columns.
             InitializeListView();
             SetLanguage(_ipatHelpers.LanguageId);
 
@@ -236,7 +235,7 @@ namespace Brarivik.ServiceTool
             CheckButtons();
 
             // set width of ipat window
-            AdjustIpatWindowWith();
+            AdjustIpatWindowWidth();
 
             SetDoubleBuffered(_listView);
 
@@ -317,15 +316,15 @@ namespace Brarivik.ServiceTool
 
         private void SetThreadCultureToCurrent()
         {
-            LanguageDefinition defaultCult = _languages.FirstOrDefault(x => x.Id == _ipatHelpers.LanguageId);
+            LanguageDefinition currentLanguage = _languages.FirstOrDefault(x => x.Id == _ipatHelpers.LanguageId);
 
-            if (defaultCult != null)
+            if (currentLanguage != null)
             {
-                Thread.CurrentThread.CurrentUICulture = defaultCult.CultureInfo;
+                Thread.CurrentThread.CurrentUICulture = currentLanguage.CultureInfo;
             }
         }
 
-        private void AdjustIpatWindowWith(bool growthOnly = false)
+        private void AdjustIpatWindowWidth(bool growthOnly = false)
         {
             int width = 40;
             foreach (ToolStripItem item in toolStripMenu.Items)
@@ -341,7 +340,7 @@ namespace Brarivik.ServiceTool
             // The window is as wide as the larger of the list view columns plus 50 and the toolbar
             // width. For example, columns of 600 and a toolbar of 700 give 700. With growthOnly
             // and a current width of 800, the window stays at 800.
-            int localWidth = Math.Max(WithOfAllListViewColumns(_listView) + 50, width);
+            int localWidth = Math.Max(WidthOfAllListViewColumns(_listView) + 50, width);
             if (!growthOnly || localWidth > Width)
             {
                 Width = localWidth;
@@ -631,7 +630,7 @@ namespace Brarivik.ServiceTool
 
                 ResizeListViewColumns();
 
-                AdjustIpatWindowWith(true);
+                AdjustIpatWindowWidth(true);
 
                 ToolStripProgressBar_Scan.Visible = false;
                 // The list is sorted before the items are refreshed, so updates are applied to the
@@ -744,7 +743,7 @@ namespace Brarivik.ServiceTool
                 // The hidden features (Features menu and hidden items) on and off
                 _hiddenFeatureMode = !_hiddenFeatureMode;
                 CheckButtons();
-                AdjustIpatWindowWith();
+                AdjustIpatWindowWidth();
             }
         }
 
@@ -810,7 +809,7 @@ namespace Brarivik.ServiceTool
             SetViewModeText();
             // The width is recalculated last, after the toolbar items have been shown or hidden
             // for the new mode.
-            AdjustIpatWindowWith();
+            AdjustIpatWindowWidth();
         }
 
         private void toolStripMenuItem_IbtpTestForm_Click(object sender, EventArgs e)

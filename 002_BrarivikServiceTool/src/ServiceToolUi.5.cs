@@ -59,7 +59,7 @@ SetClocks();
 }
 private void toolStripMenuItem_DhcpServerListImport_Click(object sender, EventArgs e)
 {
-// Only the file name of the last import is pre-filled, without its directory. It is null if no
+// Only the file name of the last import is pre-filled, without its directory. It is empty if no
 // import has been made.
 this.openFileDialog_DhcpServerListImport.FileName = Path.GetFileName(this._dhcpServerListImportLastFilename)?.Trim();
 this.openFileDialog_DhcpServerListImport.ShowDialog();

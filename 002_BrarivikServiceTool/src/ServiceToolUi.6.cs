@@ -146,7 +146,7 @@ namespace Brarivik.ServiceTool
         {
         }
 
-        private int WithOfAllListViewColumns(ListView listview)
+        private int WidthOfAllListViewColumns(ListView listview)
         {
             var sum = 0;
             for (var i = 0; i <= _listView.Columns.Count - 1; i++)
@@ -171,7 +171,7 @@ namespace Brarivik.ServiceTool
                 return;
             }
 
-            // Set the thread culture to the culture of the system (mainly for decimal numbers)
+            // Set the thread UI culture to the selected language (for the Strings texts)
             SetThreadCultureToCurrent();
 
             // Loop through all existing ListView items and update it.
@@ -209,7 +209,7 @@ namespace Brarivik.ServiceTool
                 {
                     if (this != null)
                     {
-                        this.Invoke((Delegate)new MethodInvoker((() =>
+                        this.Invoke(new MethodInvoker((() =>
                         {
                             // The shutdown flag and the device are checked again on the UI thread,
                             // because the state may change before the delegate runs.
@@ -229,7 +229,7 @@ namespace Brarivik.ServiceTool
             else
             {
 
-                // Set the thread culture to the culture of the system (mainly for decimal numbers)
+                // Set the thread UI culture to the selected language (for the Strings texts)
                 SetThreadCultureToCurrent();
 
                 var debug = "UpdateListViewWithViewDevice: MAC = ";
@@ -267,23 +267,23 @@ namespace Brarivik.ServiceTool
                 log.Debug(debug);
 
                 // Loop through all existing ListView items
-                var _deviceAlreadyExistInListView = false;
+                var deviceAlreadyExistsInListView = false;
                 var currentListViewItem = new ListViewItem();
 
                 // A row is matched by the exact MAC text. If no row matches, a new row is
                 // appended.
-                foreach (var listViewItem in _listView.Items)
+                foreach (ListViewItem listViewItem in _listView.Items)
                 {
-                    if (((ListViewItem)listViewItem).SubItems[_columns["mac"].Id].Text == viewDevice.MacAddress) // MAC_Address column
+                    if (listViewItem.SubItems[_columns["mac"].Id].Text == viewDevice.MacAddress) // MAC_Address column
                     {
-                        currentListViewItem = (ListViewItem)listViewItem;
-                        _deviceAlreadyExistInListView = true;
+                        currentListViewItem = listViewItem;
+                        deviceAlreadyExistsInListView = true;
                         break;
                     }
 
                 }
 
-                if (_deviceAlreadyExistInListView)
+                if (deviceAlreadyExistsInListView)
                 {
                     ConvertViewDeviceIntoListViewItem(viewDevice, currentListViewItem);
                 }
@@ -310,18 +310,18 @@ namespace Brarivik.ServiceTool
         internal void ConvertViewDeviceIntoListViewItem(ViewDevice currentViewDevice, ListViewItem listViewItem)
         {
 
-            var _deviceNr = listViewItem.SubItems[_columns["nr"].Id].Text;
+            var deviceNrText = listViewItem.SubItems[_columns["nr"].Id].Text;
             // A row without a number yet gets its position after the current rows. With 3 rows
             // present, the new row is numbered 4, because the new item is not yet in the list when
             // this runs.
-            var _deviceNrNum = _listView.Items.Count + 1;
-            if (_deviceNr != "")
+            var deviceNr = _listView.Items.Count + 1;
+            if (deviceNrText != "")
             {
                 try
                 {
                     // Values above 32767 or non-numeric text fail here, are logged, and the row
                     // gets Count + 1 instead.
-                    _deviceNrNum = Convert.ToInt16(_deviceNr);
+                    deviceNr = Convert.ToInt16(deviceNrText);
                 }
                 catch
                 {
@@ -335,7 +335,7 @@ namespace Brarivik.ServiceTool
             listViewItem.UseItemStyleForSubItems = false;
 
             ListViewItem.ListViewSubItem sub;
-            var undFont = new Font(_listView.Font.FontFamily, _listView.Font.Size, FontStyle.Underline);
+            var underlinedFont = new Font(_listView.Font.FontFamily, _listView.Font.Size, FontStyle.Underline);
 
             if (currentViewDevice.IsBrarivikDevice)
             {
@@ -355,7 +355,7 @@ namespace Brarivik.ServiceTool
                 {
                     // The row number is written into the existing first sub-item rather than
                     // added, so "nr" must stay at Id 0.
-                    listViewItem.SubItems[i].Text = _deviceNrNum.ToString();
+                    listViewItem.SubItems[i].Text = deviceNr.ToString();
                 }
                 else if (i == _columns["mac"].Id)
                 {
@@ -372,7 +372,7 @@ namespace Brarivik.ServiceTool
                     // Blue underlined text makes the IP cell look like a link. Clicking it selects
                     // the address whose web page is opened.
                     sub.ForeColor = Color.Blue;
-                    sub.Font = undFont;
+                    sub.Font = underlinedFont;
                     // An invalid IP takes precedence over an IP conflict. Both drop the link look,
                     // and the Tag holds the message for the hovered cell.
                     if (currentViewDevice.HasInvalidIpAddress)
@@ -506,14 +506,14 @@ namespace Brarivik.ServiceTool
                 }
 
                 // Clear the column sorting arrows
-                foreach (ColumnHeader i in _listView.Columns)
+                foreach (ColumnHeader header in _listView.Columns)
                 {
-                    i.ImageKey = null;
-                    i.TextAlign = HorizontalAlignment.Left;
+                    header.ImageKey = null;
+                    header.TextAlign = HorizontalAlignment.Left;
                 }
 
                 // Only the sort column shows an arrow. Its image key must exist in ImageList1.
-                _listView.Columns[e.Column].ImageKey = Convert.ToString(_listViewColumnSorter.Order == SortOrder.Ascending ? "upBlack.ico" : "downBlack.ico"); // Up Arrow : Down Arrows
+                _listView.Columns[e.Column].ImageKey = _listViewColumnSorter.Order == SortOrder.Ascending ? "upBlack.ico" : "downBlack.ico"; // Up Arrow : Down Arrows
                 
                 // perform the sort with these new sort options.
                 _listView.Sort();
@@ -728,11 +728,11 @@ namespace Brarivik.ServiceTool
             {
                 if (!isExpertMode)
                 {
-                    SetColumnVisbility(!hiddenSimpleColumns.Contains(columnHeader), columnHeader);
+                    SetColumnVisibility(!hiddenSimpleColumns.Contains(columnHeader), columnHeader);
                 }
                 else
                 {
-                    SetColumnVisbility(!hiddenColumnIndices.Contains(counter.ToString()), columnHeader);
+                    SetColumnVisibility(!hiddenColumnIndices.Contains(counter.ToString()), columnHeader);
                 }
                 counter++;
             }
@@ -742,7 +742,7 @@ namespace Brarivik.ServiceTool
         /// Width 0 means the column is hidden. A visible column that already has a width is left
         /// alone. A column shown again gets its header width plus 10, at least 50.
         /// </summary>
-        private void SetColumnVisbility(bool isVisible, ColumnHeader header)
+        private void SetColumnVisibility(bool isVisible, ColumnHeader header)
         {
             if (header == null) { return; }
 
@@ -787,19 +787,19 @@ namespace Brarivik.ServiceTool
         private string GetAllRowsForClipboard()
         {
             var clipboardRows = new StringBuilder();
-            var context = new StringBuilder();
+            var rowText = new StringBuilder();
             for (var i = 0; i <= (_listView.Items.Count - 1); i++)
             {
                 for (var j = 0; j <= (_listView.Columns.Count - 1); j++)
                 {
                     if (_listView.Columns[j].Width != 0)
                     {
-                        context.Append(_listView.Items[i].SubItems[j].Text.Trim() + "\t");
+                        rowText.Append(_listView.Items[i].SubItems[j].Text.Trim() + "\t");
                     }
                 }
 
-                clipboardRows.AppendLine(context.ToString());
-                context.Clear();
+                clipboardRows.AppendLine(rowText.ToString());
+                rowText.Clear();
             }
 
             return clipboardRows.ToString();
@@ -811,18 +811,18 @@ namespace Brarivik.ServiceTool
         private string GetSelectedRowForClipboard()
         {
             var clipboardRows = new StringBuilder();
-            var context = new StringBuilder();
+            var rowText = new StringBuilder();
             for (var i = 0; i <= (_listView.Items.Count - 1); i++)
             {
                 if (_listView.Items[i].Selected)
                 {
                     for (var j = 0; j <= (_listView.Columns.Count - 1); j++)
                     {
-                        context.Append(_listView.Items[i].SubItems[j].Text.Trim() + "\t");
+                        rowText.Append(_listView.Items[i].SubItems[j].Text.Trim() + "\t");
                     }
 
-                    clipboardRows.AppendLine(context.ToString());
-                    context.Clear();
+                    clipboardRows.AppendLine(rowText.ToString());
+                    rowText.Clear();
                 }
             }
 
